@@ -1,0 +1,92 @@
+using Microsoft.Extensions.DependencyInjection;
+using System;
+
+namespace Backyard.DI.AspNetCore
+{
+	/// <summary>
+	/// Wraps an IServiceCollection so modules can register through IDependencyRegistrar; the
+	/// provider is built once, on first resolve or verify.
+	/// </summary>
+	public class AspNetCoreDependencyBuilder : IDependencyBuilder
+	{
+		private readonly IServiceCollection _services;
+
+		private readonly IDependencyRegistrar _registrar;
+
+		private readonly Lazy<IServiceProvider> _provider;
+
+		private bool _verified;
+
+		public AspNetCoreDependencyBuilder(IServiceCollection services)
+		{
+			_services = services;
+			_services.AddSingleton<IDependencyScopeFactory, DependencyScopeFactory>();
+			_registrar = new DependencyRegistrar(_services);
+			// Lazy, so registrations stay open until something first needs the provider.
+			_provider = new Lazy<IServiceProvider>(CreateServiceProvider);
+		}
+
+		public IDependencyBuilder AddDependencies(Action<IDependencyRegistrar> action)
+		{
+			if (action == null)
+			{
+				throw new ArgumentNullException(nameof(action));
+			}
+			action(_registrar);
+			return this;
+		}
+
+		public IDependencyResolver BuildResolver(bool skipValidation = false)
+		{
+			if (!skipValidation)
+			{
+				Verify();
+			}
+			return new DependencyResolver(_provider.Value);
+		}
+
+		public void Verify()
+		{
+			if (!_verified)
+			{
+				IServiceProvider value = _provider.Value;
+				// Scoped services must come from a scope, because validateScopes rejects resolving
+				// them from the root provider.
+				IServiceProvider serviceProvider = value.CreateScope().ServiceProvider;
+				foreach (ServiceDescriptor service in _services)
+				{
+					// Open generic registrations cannot be built without type arguments, so they
+					// are skipped.
+					if (!service.ServiceType.ContainsGenericParameters)
+					{
+						try
+						{
+							if (service.Lifetime == ServiceLifetime.Scoped)
+							{
+								serviceProvider.GetRequiredService(service.ServiceType);
+							}
+							else
+							{
+								value.GetRequiredService(service.ServiceType);
+							}
+						}
+						catch (InvalidOperationException)
+						{
+							serviceProvider.GetRequiredService(service.ServiceType);
+						}
+					}
+				}
+			}
+			_verified = true;
+		}
+
+		private IServiceProvider CreateServiceProvider()
+		{
+			// Added here, after all module registrations, so it is the last IDependencyResolver
+			// descriptor and wins on resolve.
+			_services.AddSingleton<IDependencyResolver>((IServiceProvider p) => new DependencyResolver(p));
+			((IDisposable)_registrar).Dispose();
+			return _services.BuildServiceProvider(validateScopes: true);
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using Microsoft.Extensions.DependencyInjection;
+using System;
+
+namespace Backyard.DI.AspNetCore
+{
+	public static class DependencyRegistrarExtensions
+	{
+		public static IServiceCollection AsServiceCollection(this IDependencyRegistrar registrar)
+		{
+			// Only works for registrars created by this adapter; any other implementation throws
+			// InvalidCastException.
+			return ((DependencyRegistrar)registrar).ServiceCollection;
+		}
+
+		internal static DependencyDescriptor ToBackyardDescriptor(this ServiceDescriptor descriptor)
+		{
+			if (descriptor == null)
+			{
+				return null;
+			}
+			DependencyDescriptor dependencyDescriptor = new DependencyDescriptor();
+			dependencyDescriptor.ServiceType = descriptor.ServiceType;
+			dependencyDescriptor.ImplementationType = descriptor.ImplementationType;
+			dependencyDescriptor.ImplementationInstance = descriptor.ImplementationInstance;
+			// The wrapper is set even when the descriptor has no factory; calling it then invokes
+			// a null delegate.
+			dependencyDescriptor.ImplementationFactory = delegate(IDependencyResolver resolver)
+			{
+				// Needs IServiceProvider resolvable from the given resolver so the original
+				// factory gets a provider.
+				IServiceProvider arg = resolver.Resolve<IServiceProvider>();
+				return descriptor.ImplementationFactory(arg);
+			};
+			dependencyDescriptor.Lifestyle = descriptor.Lifetime.ToBackyardLifestyle();
+			return dependencyDescriptor;
+		}
+	}
+}

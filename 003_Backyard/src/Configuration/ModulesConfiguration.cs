@@ -1,0 +1,50 @@
+using System;
+using Backyard.DI;
+using Microsoft.Extensions.DependencyInjection;
+using ArgumentException = System.ArgumentException;
+
+namespace Backyard.Configuration
+{
+    internal class ModulesConfiguration : IModulesConfiguration
+    {
+        private ILazyServiceProvider _lazyServiceProvider;
+
+        public ModulesConfiguration(ILazyServiceProvider lazyServiceProvider)
+        {
+            _lazyServiceProvider = lazyServiceProvider;
+        }
+
+        public TConfig Get<TConfig>() where TConfig : class, new()
+        {
+            var config = TryGet<TConfig>();
+            if (config == null)
+            {
+                throw new ArgumentException("Конфигурация не зарегистрирована " + typeof(TConfig).FullName);
+            }
+
+            return config;
+        }
+
+        public TConfig Get<TConfig>(TConfig defaultValue) where TConfig : class, new()
+        {
+            var config = TryGet<TConfig>();
+            if (config == null)
+            {
+                config = defaultValue;
+            }
+
+            return config;
+        }
+
+        private TConfig TryGet<TConfig>() where TConfig : class, new()
+        {
+            var options = _lazyServiceProvider.Value.GetService<Microsoft.Extensions.Options.IOptions<TConfig>>();
+            if (options == null)
+            {
+                return null;
+            }
+
+            return options.Value;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Backyard.DI
+{
+    internal interface ILazyServiceProvider
+    {
+        public IServiceProvider Value { get; set; }
+    }
+}

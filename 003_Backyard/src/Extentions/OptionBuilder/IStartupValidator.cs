@@ -1,0 +1,7 @@
+namespace Backyard.Extentions.OptionBuilder
+{
+    internal interface IStartupValidator
+    {
+        void Validate();
+    }
+}

@@ -1,0 +1,6 @@
+  namespace Backyard.Locking;
+
+  public interface IDistributedLockFactory
+  {
+    Task<LockObject> CreateLockAsync(string key, TimeSpan? timeout = null);
+  }

@@ -1,0 +1,57 @@
+namespace Backyard.Locking;
+
+public sealed class LockObject : IDisposable, IAsyncDisposable
+{
+    public CancellationToken ReleaseToken { get; }
+
+    private readonly CancellationTokenSource _releaseTokenSource = new();
+    private Func<Task>? _waitOnDisposeTask;
+    private bool _disposed;
+
+    [Obsolete("Зарегистрируйте действие явно через ReleaseToken. Будет убрано в v4")]
+    public LockObject(Func<Task> disposeAction)
+    {
+        ReleaseToken = _releaseTokenSource.Token;
+        RunOnDispose(disposeAction);
+    }
+
+    public LockObject()
+    {
+        ReleaseToken = _releaseTokenSource.Token;
+    }
+
+    public void RunOnDispose(Func<Task> action)
+    {
+        _waitOnDisposeTask = action;
+    }
+
+    public void Dispose()
+    {
+        if (_disposed)
+        {
+            return;
+        }
+
+        _disposed = true;
+        _releaseTokenSource.Cancel();
+        _waitOnDisposeTask?.Invoke().GetAwaiter().GetResult();
+        _releaseTokenSource.Dispose();
+    }
+
+    public async ValueTask DisposeAsync()
+    {
+        if (_disposed)
+        {
+            return;
+        }
+
+        _disposed = true;
+        await _releaseTokenSource.CancelAsync();
+        if (_waitOnDisposeTask != null)
+        {
+            await _waitOnDisposeTask();
+        }
+
+        _releaseTokenSource.Dispose();
+    }
+}

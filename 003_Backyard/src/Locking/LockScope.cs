@@ -1,0 +1,14 @@
+  namespace Backyard.Locking;
+
+  public enum LockScope
+  {
+    /// <summary>
+    /// Блокировка внутри процесса
+    /// </summary>
+    InMemory = 1,
+    
+    /// <summary>
+    /// Блокировка между процессами
+    /// </summary>
+    Distributed = 2,
+  }

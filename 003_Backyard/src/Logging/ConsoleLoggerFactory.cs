@@ -1,0 +1,10 @@
+namespace Backyard.Logging
+{
+    public class ConsoleLoggerFactory : ILoggerFactory
+    {
+        public ILogger CreateLogger(string categoryName)
+        {
+            return new ConsoleLogger(categoryName);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Backyard.Logging
+{
+    [Obsolete("Собственные абстракции логирования устарели, используйте ILogger от Microsoft")]
+    public interface ILogger
+    {
+        bool Log(LogLevel logLevel, Func<string> messageFunc, Exception exception = null,
+            params object[] formatParameters);
+    }
+}

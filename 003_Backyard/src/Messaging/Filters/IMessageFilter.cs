@@ -1,0 +1,6 @@
+  namespace Backyard.Messaging.Filters;
+
+  public interface IMessageFilter
+  {
+    bool Filter(object obj);
+  }

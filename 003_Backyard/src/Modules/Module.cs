@@ -1,0 +1,36 @@
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Backyard.Modules
+{
+    /// <summary>
+    /// Базовый класс модуля, который включает в себя описание зависимостей (<see cref="DependsOnAttribute"/>).
+    /// </summary>
+    [Obsolete("Использовать интерфейс IModule, будет убрано в v4")]
+    public abstract class Module : IRunnableModule, IModule
+    {
+        #region Implementation of IModule
+
+        /// <inheritdoc />
+        public virtual void ConfigureDependencies(IServiceCollection dependencies)
+        {
+        }
+
+        #endregion
+
+        #region Implementation of IRunnableModule
+
+        /// <inheritdoc />
+        public virtual Task OnStartAsync(IServiceProvider resolver, CancellationToken cancellationToken = default)
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <inheritdoc />
+        public virtual Task OnStopAsync(CancellationToken cancellationToken = default)
+        {
+            return Task.CompletedTask;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalDAV;
+
+public interface ICalDavConfiguration
+{
+    string UserName { get; }
+
+    string UserPassword { get; }
+}

@@ -1,0 +1,19 @@
+using System;
+using Calendars.Domain;
+using Microsoft.Exchange.WebServices.Data;
+
+namespace Ews.Extensions;
+
+internal static class ContactAvatarExtensions
+{
+    public static ContactAvatarStatus ToContactAvatarStatus(this GetUserPhotoStatus status)
+    {
+        return status switch
+        {
+            GetUserPhotoStatus.PhotoReturned => ContactAvatarStatus.Success,
+            GetUserPhotoStatus.PhotoUnchanged => ContactAvatarStatus.NotFound,
+            GetUserPhotoStatus.PhotoOrUserNotFound => ContactAvatarStatus.Err,
+            _ => throw new ArgumentOutOfRangeException(nameof(status), status, null)
+        };
+    }
+}

@@ -1,0 +1,6 @@
+namespace Ews;
+
+public interface IEwsContextFactory
+{
+    IEwsConnector BuildContextByPrincipalName(string userEmail);
+}
