@@ -26,23 +26,25 @@ namespace Backyard.DI.AspNetCore
 			_provider = new Lazy<IServiceProvider>(CreateServiceProvider);
 		}
 
-		public IDependencyBuilder AddDependencies(Action<IDependencyRegistrar> action)
+		public IDependencyVerifier DependencyVerifier => new Backyard.DI.DependencyVerifier(_services);
+
+		public IDependencyBuilder AddDependencies(Action<IServiceCollection> action)
 		{
 			if (action == null)
 			{
 				throw new ArgumentNullException(nameof(action));
 			}
-			action(_registrar);
+			action(_services);
 			return this;
 		}
 
-		public IDependencyResolver BuildResolver(bool skipValidation = false)
+		public IServiceProvider BuildResolver(bool skipValidation = false)
 		{
 			if (!skipValidation)
 			{
 				Verify();
 			}
-			return new DependencyResolver(_provider.Value);
+			return _provider.Value;
 		}
 
 		public void Verify()

@@ -6,11 +6,11 @@ namespace Backyard.Configuration
     public interface IModulesConfiguration
     {
         [Obsolete(
-            "В режиме обратной совместимости конфигурации отдаются в режиме ReadOnly. Получение конфигураций возможно только по типу класса, а не интерфейса")]
-        TConfig Get<TConfig>() where TConfig : class, new();
+            "В режиме обратной совместимости конфигурации отдаются в режиме ReadOnly. Получение конфигураций возможно по типу класса или интерфейса")]
+        TConfig Get<TConfig>() where TConfig : class;
 
         [Obsolete(
-            "В режиме обратной совместимости конфигурации отдаются в режиме ReadOnly. Получение конфигураций возможно только по типу класса, а не интерфейса")]
-        TConfig Get<TConfig>(TConfig defaultValue) where TConfig : class, new();
+            "В режиме обратной совместимости конфигурации отдаются в режиме ReadOnly. Получение конфигураций возможно по типу класса или интерфейса")]
+        TConfig Get<TConfig>(TConfig defaultValue) where TConfig : class;
     }
 }

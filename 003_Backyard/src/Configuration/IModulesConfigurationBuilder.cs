@@ -6,7 +6,7 @@ namespace Backyard.Configuration
     public interface IModulesConfigurationBuilder
     {
         [Obsolete(
-            "Регистрация происходит в ограниченном режиме и только под конкретным типом конфигурации, а не под типами интерфейсов")]
+            "Регистрация происходит в ограниченном режиме под конкретным типом конфигурации и под типами её интерфейсов")]
         IModulesConfigurationBuilder Add(object value);
 
         [Obsolete(

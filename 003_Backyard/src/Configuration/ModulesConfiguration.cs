@@ -14,7 +14,7 @@ namespace Backyard.Configuration
             _lazyServiceProvider = lazyServiceProvider;
         }
 
-        public TConfig Get<TConfig>() where TConfig : class, new()
+        public TConfig Get<TConfig>() where TConfig : class
         {
             var config = TryGet<TConfig>();
             if (config == null)
@@ -25,7 +25,7 @@ namespace Backyard.Configuration
             return config;
         }
 
-        public TConfig Get<TConfig>(TConfig defaultValue) where TConfig : class, new()
+        public TConfig Get<TConfig>(TConfig defaultValue) where TConfig : class
         {
             var config = TryGet<TConfig>();
             if (config == null)
@@ -36,7 +36,7 @@ namespace Backyard.Configuration
             return config;
         }
 
-        private TConfig TryGet<TConfig>() where TConfig : class, new()
+        private TConfig? TryGet<TConfig>() where TConfig : class
         {
             var options = _lazyServiceProvider.Value.GetService<Microsoft.Extensions.Options.IOptions<TConfig>>();
             if (options == null)

@@ -3,6 +3,7 @@ using System.Linq;
 using Backyard.DI;
 using Backyard.Extentions;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
 
 namespace Backyard.Configuration
 {
@@ -26,10 +27,11 @@ namespace Backyard.Configuration
         public IModulesConfigurationBuilder Add(object value)
         {
             var type = value.GetType();
-            GetType().GetMethods()
-               .First(x => x.Name == "Configure" && x.GetGenericArguments().Length == 1)
-               .MakeGenericMethod(type)
-               .Invoke(this, new object[] { GetType().GetMethod("CreateConfigureAction", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).MakeGenericMethod(type).Invoke(this, new object[] { value }) });
+            foreach (var configType in type.GetInterfaces().Prepend(type))
+            {
+                var options = Activator.CreateInstance(typeof(OptionsWrapper<>).MakeGenericType(configType), value)!;
+                _dependencyBuilder.AddDependencies(x => x.AddSingleton(typeof(IOptions<>).MakeGenericType(configType), options));
+            }
 
             return this;
         }
@@ -52,11 +54,6 @@ namespace Backyard.Configuration
         {
             ConfigureManagerAction = configureManagerAction;
             return this;
-        }
-
-        private static Action<T> CreateConfigureAction<T>(T value) where T : class
-        {
-            return (T x) => value.Copy(x);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Backyard.DI
 
         [Obsolete("Собственные абстракции DI устарели, используйте IServiceCollection")]
         public static IDependencyRegistrar Register<TType, TImpl>(this IDependencyRegistrar dependencyRegistrar,
-            DependencyLifestyle lifestyle) where TType : class where TImpl : class, TType
+            DependencyLifestyle lifestyle = DependencyLifestyle.Transient) where TType : class where TImpl : class, TType
         {
             return dependencyRegistrar.Register(typeof(TType), typeof(TImpl), lifestyle);
         }
@@ -71,7 +71,7 @@ namespace Backyard.DI
 
         [Obsolete("Собственные абстракции DI устарели, используйте IServiceCollection")]
         public static IDependencyRegistrar Register<TType>(this IDependencyRegistrar dependencyRegistrar,
-            Func<IDependencyResolver, TType> factoryMethod, DependencyLifestyle lifestyle) where TType : class
+            Func<IDependencyResolver, TType> factoryMethod, DependencyLifestyle lifestyle = DependencyLifestyle.Transient) where TType : class
         {
             return dependencyRegistrar.Register(typeof(TType), factoryMethod, lifestyle);
         }

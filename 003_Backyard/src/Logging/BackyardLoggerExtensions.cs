@@ -331,5 +331,10 @@ namespace Backyard.Logging
         {
             return value;
         }
+
+        private static Func<T> AsFunc<T>(this T value)
+        {
+            return () => value.Return();
+        }
     }
 }

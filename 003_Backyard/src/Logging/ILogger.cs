@@ -8,4 +8,9 @@ namespace Backyard.Logging
         bool Log(LogLevel logLevel, Func<string> messageFunc, Exception exception = null,
             params object[] formatParameters);
     }
+
+    [Obsolete("Собственные абстракции логирования устарели, используйте ILogger от Microsoft")]
+    public interface ILogger<T> : ILogger
+    {
+    }
 }

@@ -12,6 +12,13 @@
   }
 
   /// <summary>
+  /// Модуль с типом конфигурации.
+  /// </summary>
+  public interface IModule<TConfig> : IModule
+  {
+  }
+
+  /// <summary>
   /// Интерфейс, который необходимо реализовать для загрузки модуля.
   /// </summary>
   [Obsolete("Использовать Microsoft.Extensions.Hosting.IHostedService, будет убрано в v4")]

@@ -1,3 +1,5 @@
+using Backyard.Configuration;
+using Backyard.DI;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Backyard.Modules
@@ -8,10 +10,24 @@ namespace Backyard.Modules
     [Obsolete("Использовать интерфейс IModule, будет убрано в v4")]
     public abstract class Module : IRunnableModule, IModule
     {
+        /// <summary>
+        /// Конфигурации модулей, добавленные при подключении Backyard.
+        /// </summary>
+        public IModulesConfiguration Configuration { get; internal set; } = null!;
+
         #region Implementation of IModule
 
         /// <inheritdoc />
         public virtual void ConfigureDependencies(IServiceCollection dependencies)
+        {
+            ConfigureDependencies(new DependencyRegistrar(dependencies));
+        }
+
+        /// <summary>
+        /// Добавляет зависимости модуля через <see cref="IDependencyRegistrar"/>.
+        /// </summary>
+        /// <param name="dependencies">Регистратор зависимостей.</param>
+        public virtual void ConfigureDependencies(IDependencyRegistrar dependencies)
         {
         }
 

@@ -1,4 +1,5 @@
 using Backyard.Configuration;
+using Backyard.DI;
 using Backyard.Messaging;
 using Backyard.Collections;
 using Backyard.Diagnostics;
@@ -19,6 +20,7 @@ public class ModuleManager
 {
     private readonly IServiceCollection _services;
     private readonly IServiceProviderFactory<IServiceCollection>? _serviceProviderFactory;
+    private readonly IDependencyBuilder? _dependencyBuilder;
     private readonly List<IModule> _modules;
     private readonly ModuleManagerConfiguration _config;
     private IServiceProvider? _serviceProvider;
@@ -28,6 +30,11 @@ public class ModuleManager
         _services = services;
         _modules = [];
         _config = config ?? new ModuleManagerConfiguration();
+    }
+
+    public ModuleManager(IDependencyBuilder dependencyBuilder) : this(ServicesOf(dependencyBuilder))
+    {
+        _dependencyBuilder = dependencyBuilder;
     }
 
     [Obsolete("Стоит использовать перегрузку без IServiceProviderFactory и явно передавать в методы ModuleManager экземпляр IServiceProvider. Будет убрано в v4")]
@@ -68,6 +75,18 @@ public class ModuleManager
         }
     }
 
+    public void Configure<TStartupModule>(Action<IModulesConfigurationBuilder> buildConfiguration)
+        where TStartupModule : IModule, new()
+    {
+        var builder = new ModulesConfigurationBuilder(_dependencyBuilder!);
+        buildConfiguration(builder);
+        builder.ConfigureManagerAction?.Invoke(_config);
+
+        Configure<TStartupModule>();
+
+        _dependencyBuilder!.BuildResolver(skipValidation: true);
+    }
+
     [Obsolete("Стоит использовать интерфейс IHostedService или класс BackgroundService. Будет убрано в v4")]
     public void Start() => StartAsync().GetAwaiter().GetResult();
 
@@ -80,6 +99,10 @@ public class ModuleManager
         Provider = resolver;
         return Task.CompletedTask;
     }
+
+    [Obsolete("Стоит использовать интерфейс IHostedService или класс BackgroundService. Будет убрано в v4")]
+    public Task StartAsync(IDependencyResolver resolver, CancellationToken cancellationToken = default) =>
+        StartAsync(resolver.Resolve<IServiceProvider>(), cancellationToken);
 
     [Obsolete("Стоит использовать интерфейс IHostedService или класс BackgroundService. Будет убрано в v4")]
     public Task StartAsync(CancellationToken cancellationToken = default)
@@ -111,8 +134,24 @@ public class ModuleManager
         _ = Provider;
     }
 
-    private static IEnumerable<IModule> InitializeModules(IEnumerable<Type> types) =>
-        types.Select(moduleType => (IModule)Activator.CreateInstance(moduleType)!);
+    private static IServiceCollection ServicesOf(IDependencyBuilder dependencyBuilder)
+    {
+        IServiceCollection? services = null;
+        dependencyBuilder.AddDependencies(x => services = x);
+        return services!;
+    }
+
+    private IEnumerable<IModule> InitializeModules(IEnumerable<Type> types) =>
+        types.Select(moduleType =>
+        {
+            var module = (IModule)Activator.CreateInstance(moduleType)!;
+            if (module is Module configurable && _dependencyBuilder != null)
+            {
+                configurable.Configuration = new ModulesConfiguration(new LazyServiceProvider(_dependencyBuilder));
+            }
+
+            return module;
+        });
 
     private void ConfigureServices()
     {
@@ -142,6 +181,7 @@ public class ModuleManager
         });
 
         services.TryAddSingleton<IExceptionTracker, NoOpExceptionTracker>();
+        services.TryAddSingleton(typeof(Logging.ILogger<>), typeof(Logging.ConsoleLogger<>));
 
         services.TryAddSingleton<ILockService, DefaultLockService>();
         services.TryAddSingleton<IDistributedLockFactory, NoOpDistributedLockFactory>();

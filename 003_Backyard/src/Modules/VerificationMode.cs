@@ -5,5 +5,8 @@
   {
     Enabled,
     Disabled,
-    Delayed
+    Delayed,
+    Immediate,
+    SinglePass,
+    Require
   }
