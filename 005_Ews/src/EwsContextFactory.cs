@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using Calendars.Exception;
+using Ews.Connector;
 using Microsoft.Exchange.WebServices.Data;
 
 namespace Ews;

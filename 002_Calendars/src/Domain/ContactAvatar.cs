@@ -10,6 +10,14 @@ namespace Calendars.Domain;
 public record ContactAvatar(string Version, string ContentType, byte[] Image, ContactAvatarStatus Status)
 {
     /// <summary>
+    /// Response with a status only, without a photo
+    /// </summary>
+    /// <param name="statusCode">Status about photo</param>
+    public ContactAvatar(ContactAvatarStatus statusCode) : this(string.Empty, string.Empty, [], statusCode)
+    {
+    }
+
+    /// <summary>
     /// Hash of photo
     /// </summary>
     public string Version { get; init; } = Version;

@@ -13,5 +13,17 @@ public enum ContactAvatarStatus
     /// <summary>
     /// Contact not found
     /// </summary>
-    NotFound
+    NotFound,
+    /// <summary>
+    /// Photo returned
+    /// </summary>
+    Success,
+    /// <summary>
+    /// Photo or user not found
+    /// </summary>
+    Err,
+    /// <summary>
+    /// Contact has no photo
+    /// </summary>
+    PictureNotFound
 }

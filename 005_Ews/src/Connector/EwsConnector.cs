@@ -299,7 +299,7 @@ internal class EwsConnector : IEwsConnector
             {
                 var masterAppointment = await Appointment.BindToRecurringMaster(_serviceManagedApi, recurringEvent.Id);
                 await masterAppointment.CancelMeeting(message);
-            }, null, retryTimeInMilliseconds: 1000, retryCount: 3);
+            }, null, retryInterval: 1000, retryCount: 3);
         }
         catch(ServiceVersionException e)
         {
@@ -337,7 +337,7 @@ internal class EwsConnector : IEwsConnector
                 RequestedFreeBusyView = FreeBusyViewType.Detailed
             })).AttendeesAvailability.ToArray();
 
-    private async Task<TimeZoneInfo> FindOrganizerTimeZone(IDateTime start, IDateTime end, string email)
+    private async Task<TimeZoneInfo> FindOrganizerTimeZone(CalDateTime start, CalDateTime end, string email)
     {
         var attendeeAvailability = (await BuildUsersAvailability(new[] { email },
                 new TimeWindow(start.AsUtc, end.AsUtc.AddDays(1))))

@@ -17,9 +17,8 @@ internal static class AppointmentExtension
     {
         var result = new CalendarEvent
         {
-            Start = new CalDateTime(appointment.Start),
-            End = new CalDateTime(appointment.End),
-            IsAllDay = appointment.IsAllDayEvent,
+            Start = new CalDateTime(appointment.Start, hasTime: !appointment.IsAllDayEvent),
+            End = new CalDateTime(appointment.End, hasTime: !appointment.IsAllDayEvent),
             Uid = Convert.ToBase64String(Encoding.UTF8.GetBytes(appointment.Id.UniqueId)),
             Url = new Uri(baseUrl, ToUriString(appointment, mailbox))
         };

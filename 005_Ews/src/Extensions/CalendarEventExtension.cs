@@ -10,7 +10,7 @@ namespace Ews.Extensions;
 
 internal static class CalendarEventExtension
 {
-    private static readonly TimeSpan DefaultRemindMinute = TimeSpan.FromMinutes(15);
+    private static readonly Duration DefaultRemindMinute = Duration.FromMinutes(15);
     public static Appointment ToAppointment(
         this CalendarEvent calendarEvent,
         ExchangeService exchangeService,
@@ -67,7 +67,7 @@ internal static class CalendarEventExtension
     private static bool IsAttendeeListChanged(this IUniqueComponent calendarEvent, Appointment currentAppointment)
     {
         var currentAttendeeList = currentAppointment.RequiredAttendees.Concat(currentAppointment.OptionalAttendees).Select(s=> s.Address).ToHashSet();
-        var newAttendeeList = calendarEvent.Attendees.Select(s => s.Value.ToString()).ToHashSet();
+        var newAttendeeList = calendarEvent.Attendees.Select(ToEmail).ToHashSet();
         return !currentAttendeeList.SequenceEqual(newAttendeeList);
     }
 
@@ -80,7 +80,7 @@ internal static class CalendarEventExtension
 
         var remind = calendarEvent.Alarms.FirstOrDefault()?.Duration
                      ?? DefaultRemindMinute;
-        return currentAppointment.ReminderMinutesBeforeStart != remind.Minutes;
+        return currentAppointment.ReminderMinutesBeforeStart != (remind.Minutes ?? 0);
     }
 
     private static void AddAttendees(this Appointment appointment, IUniqueComponent calendarEvent)
@@ -114,7 +114,7 @@ internal static class CalendarEventExtension
 
         var remind = calendarEvent.Alarms.FirstOrDefault()?.Duration
                      ?? DefaultRemindMinute;
-        appointment.ReminderMinutesBeforeStart = remind.Minutes;
+        appointment.ReminderMinutesBeforeStart = remind.Minutes ?? 0;
         appointment.IsReminderSet = true;
     }
 }

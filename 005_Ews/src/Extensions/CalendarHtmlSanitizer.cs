@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using Ganss.XSS;
+using Ganss.Xss;
 
 namespace Ews.Extensions;
 

@@ -7,7 +7,7 @@ namespace Ews.Extensions;
 
 public static class UIDExtension
 {
-    public static string ToUniqueId(string eventId)
+    public static string ToUniqueId(this string eventId)
     {
         if (NotCorrect(eventId))
         {
@@ -17,7 +17,7 @@ public static class UIDExtension
         return Encoding.UTF8.GetString(Convert.FromBase64String(eventId));
     }
 
-    public static bool NotCorrect(string eventId)
+    public static bool NotCorrect(this string eventId)
     {
         return (eventId.Length * 6) % 8 != 0 || !Regex.IsMatch(eventId, "^[a-zA-Z0-9=]+$");
     }
