@@ -1,3 +1,4 @@
+using Backyard.Configuration;
 using Backyard.DI.AspNetCore;
 using Microsoft.AspNetCore;
 using Microsoft.AspNetCore.Hosting;

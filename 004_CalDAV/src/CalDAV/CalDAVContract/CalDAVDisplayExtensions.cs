@@ -157,7 +157,7 @@ internal static class CalDavExtensions
 
 internal static class CalDavFilterExtensions
 {
-    public static CalDavCalendarFilter ToCalDavCalendarFilter(XElement filter)
+    public static CalDavCalendarFilter ToCalDavCalendarFilter(this XElement filter)
     {
         var serializer = new System.Xml.Serialization.XmlSerializer(typeof(CalDavCalendarFilter));
         var document = new XDocument(new XDeclaration("1.0", "utf-8", "yes"), filter);

@@ -29,7 +29,7 @@ namespace CalDAV.Controllers
         [AcceptVerbs("OPTIONS")]
         [Route("{userName}")]
         [Route("{userName}/{calendarName}")]
-        public Task<IActionResult> Options(string userName, string calendarName)
+        public Task<IActionResult> Options(string userName, string? calendarName)
         {
             Response.Headers.Add("Allow", "HEAD, GET, REPORT, PUT, DELETE");
             Response.Headers.Add("DAV", "1, 2, access-control, calendar-access");
