@@ -4,14 +4,12 @@ using System;
 namespace Backyard.DI.AspNetCore
 {
 	/// <summary>
-	/// Wraps an IServiceCollection so modules can register through IDependencyRegistrar; the
-	/// provider is built once, on first resolve or verify.
+	/// Wraps the IServiceCollection that modules register into; the provider is built once, on
+	/// first resolve or verify.
 	/// </summary>
 	public class AspNetCoreDependencyBuilder : IDependencyBuilder
 	{
 		private readonly IServiceCollection _services;
-
-		private readonly IDependencyRegistrar _registrar;
 
 		private readonly Lazy<IServiceProvider> _provider;
 
@@ -21,7 +19,6 @@ namespace Backyard.DI.AspNetCore
 		{
 			_services = services;
 			_services.AddSingleton<IDependencyScopeFactory, DependencyScopeFactory>();
-			_registrar = new DependencyRegistrar(_services);
 			// Lazy, so registrations stay open until something first needs the provider.
 			_provider = new Lazy<IServiceProvider>(CreateServiceProvider);
 		}
@@ -87,7 +84,6 @@ namespace Backyard.DI.AspNetCore
 			// Added here, after all module registrations, so it is the last IDependencyResolver
 			// descriptor and wins on resolve.
 			_services.AddSingleton<IDependencyResolver>((IServiceProvider p) => new DependencyResolver(p));
-			((IDisposable)_registrar).Dispose();
 			return _services.BuildServiceProvider(validateScopes: true);
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Backyard.DI;
-using Backyard.Extentions;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 
