@@ -3,6 +3,8 @@ using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Xml.Linq;
+using System.Xml.Serialization;
+using CalDAV.CalDAVContract;
 using Backyard.DI.AspNetCore;
 using Calendars;
 using Ews;
@@ -112,6 +114,7 @@ public class CalDavServiceTests
 
         var response = await service.Client.GetAsync($"{CalDavService.Calendar}/{uid}.ics");
 
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         Assert.Equal("text/calendar", response.Content.Headers.ContentType!.MediaType);
         var calendarEvent = Ical.Net.Calendar.Load(await response.Content.ReadAsStringAsync())!.Events.Single();
         Assert.Equal(uid, calendarEvent.Uid);
@@ -192,10 +195,26 @@ public class CalDavServiceTests
         var notFound = JsonDocument.Parse(await unknown.Content.ReadAsStringAsync()).RootElement;
         Assert.Equal("NotFound", notFound.GetProperty("type").GetString());
         Assert.Equal("CalendarItemNotFound", notFound.GetProperty("subType").GetString());
+        Assert.Equal(JsonValueKind.Null, notFound.GetProperty("details").ValueKind);
 
         var malformed = await service.Client.DeleteAsync($"{CalDavService.Calendar}/not-an-id.ics");
         Assert.Equal(HttpStatusCode.BadRequest, malformed.StatusCode);
         Assert.Equal("CalendarBadRequest", JsonDocument.Parse(await malformed.Content.ReadAsStringAsync()).RootElement.GetProperty("subType").GetString());
+    }
+
+    [Fact]
+    public void Multistatus_reads_content_lengths_and_quotas_of_ordinary_size()
+    {
+        const string xml = """
+            <multistatus xmlns="DAV:"><response><href>/e.ics</href><propstat><prop>
+            <getcontentlength>300</getcontentlength><quota-used-bytes>70000</quota-used-bytes>
+            </prop></propstat></response></multistatus>
+            """;
+
+        var prop = ((CalDavCalendar)new XmlSerializer(typeof(CalDavCalendar)).Deserialize(new StringReader(xml))!).ItemList.Single().ItemState.Value;
+
+        Assert.Equal(300UL, Assert.Single(prop.ContentLength));
+        Assert.Equal(70000UL, prop.QuotaUsedBytes);
     }
 
     [Fact]

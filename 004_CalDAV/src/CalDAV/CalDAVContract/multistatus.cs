@@ -41,7 +41,7 @@ namespace CalDAV.CalDAVContract {
         [System.Xml.Serialization.XmlElementAttribute("displayname", typeof(string))]
         public string DisplayName { get; set; }
 
-        [System.Xml.Serialization.XmlElementAttribute("getcontentlength", typeof(byte))]
+        [System.Xml.Serialization.XmlElementAttribute("getcontentlength", typeof(ulong))]
         public object[] ContentLength { get; set; }
 
         [System.Xml.Serialization.XmlElementAttribute("getcontenttype", typeof(string))]
@@ -56,8 +56,8 @@ namespace CalDAV.CalDAVContract {
         [System.Xml.Serialization.XmlElementAttribute("quota-available-bytes", typeof(ulong))]
         public ulong QuotaAvailableBytes { get; set; }
 
-        [System.Xml.Serialization.XmlElementAttribute("quota-used-bytes", typeof(ushort))]
-        public ushort QuotaUsedBytes { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute("quota-used-bytes", typeof(ulong))]
+        public ulong QuotaUsedBytes { get; set; }
      
         [System.Xml.Serialization.XmlElementAttribute("resourcetype", typeof(ResourceType))]
         public ResourceType ResourceType { get; set; }

@@ -190,7 +190,7 @@ namespace CalDAV.Controllers
             {
                 Content = content,
                 ContentType = CalDavContentType.ICalendar,
-                StatusCode = 207
+                StatusCode = 200
             };
         }
         

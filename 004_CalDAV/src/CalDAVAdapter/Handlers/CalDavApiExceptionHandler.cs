@@ -36,7 +36,7 @@ public class CalDavApiExceptionHandler : IActionFilter
         {
             return;
         }
-        var error = new Error(context.Exception, mapping, true);
+        var error = new Error(context.Exception, mapping, _hostEnvironment.IsDevelopment());
         context.Result = new ObjectResult(error)
         {
             StatusCode = (int?)mapping.Code,
