@@ -1,5 +1,6 @@
 // Stand-in for the Exchange server: one in-memory store per server URL, shared by every ExchangeService of the
-// process, holding each mailbox's calendar items as the property values they were saved with.
+// process, holding each mailbox's calendar items as the property values they were saved with, and noting the
+// attendees that meeting updates go to (no mail is sent).
 using System.Collections.Concurrent;
 
 namespace Microsoft.Exchange.WebServices.Data;
@@ -33,7 +34,17 @@ internal sealed class ExchangeServer
         return id;
     }
 
-    internal void Update(ItemId id, Dictionary<PropertyDefinitionBase, object?> values) => Change(id, stored => Write(stored, values));
+    /// <summary>The attendees that meeting updates went to, in the order they were sent.</summary>
+    internal List<string?> SentUpdates { get; } = [];
+
+    /// <summary>Keeps the new values and sends the update to every attendee, or only to the added ones.</summary>
+    internal void Update(ItemId id, Dictionary<PropertyDefinitionBase, object?> values, SendInvitationsOrCancellationsMode mode) =>
+        Change(id, stored =>
+        {
+            var before = Attendees(stored);
+            Write(stored, values);
+            SentUpdates.AddRange(mode == SendInvitationsOrCancellationsMode.SendOnlyToAll ? Attendees(stored) : Attendees(stored).Except(before));
+        });
 
     internal void Cancel(ItemId id) => Change(id, stored => stored[AppointmentSchema.IsCancelled] = true);
 
@@ -100,6 +111,9 @@ internal sealed class ExchangeServer
 
         stored[AppointmentSchema.IsMeeting] = stored.Values.OfType<AttendeeCollection>().Any(x => x.Any());
     }
+
+    private static List<string?> Attendees(Dictionary<PropertyDefinitionBase, object?> item) =>
+        item.Values.OfType<AttendeeCollection>().SelectMany(x => x).Select(x => x.Address).ToList();
 
     private static object? Copy(object? value) => value is AttendeeCollection attendees ? attendees.Copy() : value;
 

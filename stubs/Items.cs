@@ -97,7 +97,7 @@ public class Item
     public Task Update(ConflictResolutionMode conflictResolutionMode,
         SendInvitationsOrCancellationsMode sendInvitationsOrCancellationsMode)
     {
-        Service.Server.Update(Id, Values);
+        Service.Server.Update(Id, Values, sendInvitationsOrCancellationsMode);
         return Task.CompletedTask;
     }
 

@@ -8,6 +8,7 @@ using CalDAV.CalDAVContract;
 using Backyard.DI.AspNetCore;
 using Calendars;
 using Ews;
+using Microsoft.Exchange.WebServices.Data;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Xunit;
@@ -162,6 +163,19 @@ public class CalDavServiceTests
     }
 
     [Fact]
+    public async Task Moving_a_meeting_sends_the_update_to_its_attendees()
+    {
+        var server = $"https://exchange.test/{Guid.NewGuid():N}/EWS/Exchange.asmx";
+        await using var service = await CalDavService.StartAsync(server);
+        const string anna = "ATTENDEE;ROLE=REQ-PARTICIPANT:mailto:anna@example.org\n";
+        var uid = await service.Create(CalDavService.Event("Встреча", extra: anna));
+
+        await service.Put(uid, CalDavService.Calendars(CalDavService.Event("Встреча", "20260105T120000Z", "20260105T130000Z", anna)));
+
+        Assert.Equal(["anna@example.org"], ExchangeServer.For(new Uri(server)).SentUpdates);
+    }
+
+    [Fact]
     public async Task Delete_removes_an_appointment()
     {
         await using var service = await CalDavService.StartAsync();
@@ -180,7 +194,7 @@ public class CalDavServiceTests
         Assert.Equal(HttpStatusCode.NoContent, (await service.Client.DeleteAsync($"{CalDavService.Calendar}/{uid}.ics")).StatusCode);
 
         var meeting = Ical.Net.Calendar.Load(await service.Client.GetStringAsync($"{CalDavService.Calendar}/{uid}.ics"))!.Events.Single();
-        Assert.Equal("CANCELED", meeting.Status);
+        Assert.Equal("CANCELLED", meeting.Status);
         Assert.Equal("mailto:anna@example.org", meeting.Attendees.Single().Value.ToString());
         Assert.Empty(await Summaries(await service.Report(CalDavService.TimeRange())));
     }

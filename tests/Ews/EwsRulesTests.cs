@@ -25,7 +25,7 @@ public class EwsRulesTests
         Description = "Повестка",
         Start = new CalDateTime(new DateTime(2026, 3, 2, 9, 0, 0, DateTimeKind.Utc)),
         End = new CalDateTime(new DateTime(2026, 3, 2, 10, 0, 0, DateTimeKind.Utc)),
-        Alarms = { new Alarm { Duration = Duration.FromMinutes(30) } },
+        Alarms = { new Alarm { Trigger = new Trigger("-PT1H") } },
         Attendees = { new Ical.Net.DataTypes.Attendee("mailto:anna@example.org") { Role = "REQ-PARTICIPANT" } }
     };
 
@@ -38,7 +38,8 @@ public class EwsRulesTests
         Assert.False(uid.NotCorrect());
         Assert.Equal(exchangeId, uid.ToUniqueId());
         Assert.True("abc".NotCorrect());
-        Assert.True("ab+/".NotCorrect());
+        Assert.Equal("??>", "Pz8+".ToUniqueId());
+        Assert.Equal("???", "Pz8/".ToUniqueId());
         Assert.True("new-event".NotCorrect());
         Assert.Throws<CalendarBadRequestException>(() => "new-event".ToUniqueId());
     }
@@ -55,8 +56,8 @@ public class EwsRulesTests
     public void Photo_statuses_map_to_avatar_statuses()
     {
         Assert.Equal(ContactAvatarStatus.Success, GetUserPhotoStatus.PhotoReturned.ToContactAvatarStatus());
-        Assert.Equal(ContactAvatarStatus.NotFound, GetUserPhotoStatus.PhotoUnchanged.ToContactAvatarStatus());
-        Assert.Equal(ContactAvatarStatus.Err, GetUserPhotoStatus.PhotoOrUserNotFound.ToContactAvatarStatus());
+        Assert.Equal(ContactAvatarStatus.UnModified, GetUserPhotoStatus.PhotoUnchanged.ToContactAvatarStatus());
+        Assert.Equal(ContactAvatarStatus.NotFound, GetUserPhotoStatus.PhotoOrUserNotFound.ToContactAvatarStatus());
         Assert.Throws<ArgumentOutOfRangeException>(() => GetUserPhotoStatus.PictureNotFound.ToContactAvatarStatus());
     }
 
@@ -71,7 +72,7 @@ public class EwsRulesTests
         var renamed = Meeting("Ретро");
         Assert.True(appointment.TryModify(renamed));
         Assert.Equal("Ретро", appointment.Subject);
-        Assert.Equal(30, appointment.ReminderMinutesBeforeStart);
+        Assert.Equal(60, appointment.ReminderMinutesBeforeStart);
 
         var withoutAttendees = Meeting("Ретро");
         withoutAttendees.Attendees.Clear();
@@ -81,7 +82,12 @@ public class EwsRulesTests
         var withoutAlarm = Meeting("Ретро");
         withoutAlarm.Attendees.Clear();
         withoutAlarm.Alarms.Clear();
+        Assert.False(appointment.TryModify(withoutAlarm));
+        Assert.Equal(60, appointment.ReminderMinutesBeforeStart);
+
+        withoutAlarm.Location = "Зал 2";
         Assert.True(appointment.TryModify(withoutAlarm));
+        Assert.Equal("Зал 2", appointment.Location);
     }
 
     [Fact]

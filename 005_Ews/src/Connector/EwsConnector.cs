@@ -83,10 +83,10 @@ internal class EwsConnector : IEwsConnector
     {
         var itemId = new ItemId(uniqueId.ToUniqueId());
         var appointment = await AppointmentBind(itemId, EwsCalendarProperty.AppointmentPropertySetDetailedWithBody);
+        var sendMode = BuildSendInvitationsMode(calendarEvent, appointment);
         var isModify = appointment.TryModify(calendarEvent);
         if(!isModify)
             return;
-        var sendMode = BuildSendInvitationsMode(calendarEvent, appointment);
         try
         {
             await UpdateCalendarEvent(appointment, sendMode, ConflictResolutionMode.AutoResolve);

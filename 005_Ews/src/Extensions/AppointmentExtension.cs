@@ -30,7 +30,7 @@ internal static class AppointmentExtension
 
         if (appointment.TryGetProperty(AppointmentSchema.IsCancelled, out bool isCanceled) && isCanceled)
         {
-            result.Status = "CANCELED";
+            result.Status = "CANCELLED";
         }
 
         if (appointment.TryGetProperty(ItemSchema.Subject, out string subject))

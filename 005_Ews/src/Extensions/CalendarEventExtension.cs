@@ -45,6 +45,7 @@ internal static class CalendarEventExtension
             !calendarEvent.IsReminderChanged(currentAppointment) &&
             (string)currentAppointment.Body == calendarEvent.Description &&
             currentAppointment.Subject == calendarEvent.Summary &&
+            currentAppointment.Location == calendarEvent.Location &&
             !calendarEvent.IsAttendeeListChanged(currentAppointment)
            )
         {
@@ -57,6 +58,7 @@ internal static class CalendarEventExtension
         currentAppointment.SetReminder(calendarEvent);
         currentAppointment.Body = calendarEvent.Description;
         currentAppointment.Subject = calendarEvent.Summary;
+        currentAppointment.Location = calendarEvent.Location;
         currentAppointment.RequiredAttendees.Clear();
         currentAppointment.OptionalAttendees.Clear();
         AddAttendees(currentAppointment, calendarEvent);
@@ -68,19 +70,19 @@ internal static class CalendarEventExtension
     {
         var currentAttendeeList = currentAppointment.RequiredAttendees.Concat(currentAppointment.OptionalAttendees).Select(s=> s.Address).ToHashSet();
         var newAttendeeList = calendarEvent.Attendees.Select(ToEmail).ToHashSet();
-        return !currentAttendeeList.SequenceEqual(newAttendeeList);
+        return !currentAttendeeList.SetEquals(newAttendeeList);
     }
 
     private static bool IsReminderChanged(this RecurringComponent calendarEvent, Item currentAppointment)
     {
         if (!calendarEvent.Alarms.Any())
         {
-            return true;
+            return false;
         }
 
-        var remind = calendarEvent.Alarms.FirstOrDefault()?.Duration
+        var remind = -calendarEvent.Alarms.FirstOrDefault()?.Trigger?.Duration
                      ?? DefaultRemindMinute;
-        return currentAppointment.ReminderMinutesBeforeStart != (remind.Minutes ?? 0);
+        return currentAppointment.ReminderMinutesBeforeStart != (int)remind.ToTimeSpanUnspecified().TotalMinutes;
     }
 
     private static void AddAttendees(this Appointment appointment, IUniqueComponent calendarEvent)
@@ -112,9 +114,9 @@ internal static class CalendarEventExtension
             return;
         }
 
-        var remind = calendarEvent.Alarms.FirstOrDefault()?.Duration
+        var remind = -calendarEvent.Alarms.FirstOrDefault()?.Trigger?.Duration
                      ?? DefaultRemindMinute;
-        appointment.ReminderMinutesBeforeStart = remind.Minutes ?? 0;
+        appointment.ReminderMinutesBeforeStart = (int)remind.ToTimeSpanUnspecified().TotalMinutes;
         appointment.IsReminderSet = true;
     }
 }

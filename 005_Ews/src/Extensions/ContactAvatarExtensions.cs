@@ -11,8 +11,8 @@ internal static class ContactAvatarExtensions
         return status switch
         {
             GetUserPhotoStatus.PhotoReturned => ContactAvatarStatus.Success,
-            GetUserPhotoStatus.PhotoUnchanged => ContactAvatarStatus.NotFound,
-            GetUserPhotoStatus.PhotoOrUserNotFound => ContactAvatarStatus.Err,
+            GetUserPhotoStatus.PhotoUnchanged => ContactAvatarStatus.UnModified,
+            GetUserPhotoStatus.PhotoOrUserNotFound => ContactAvatarStatus.NotFound,
             _ => throw new ArgumentOutOfRangeException(nameof(status), status, null)
         };
     }

@@ -19,6 +19,6 @@ public static class UIDExtension
 
     public static bool NotCorrect(this string eventId)
     {
-        return (eventId.Length * 6) % 8 != 0 || !Regex.IsMatch(eventId, "^[a-zA-Z0-9=]+$");
+        return (eventId.Length * 6) % 8 != 0 || !Regex.IsMatch(eventId, "^[a-zA-Z0-9+/=]+$");
     }
 }

@@ -24,7 +24,7 @@ public class CardDavController : ControllerBase
     public async Task<IActionResult> DownloadAvatar(string mailBox)
     {
         var avatar = await _calendarContactService.GetContactAvatar(mailBox);
-        if (avatar == null || avatar.Status == Calendars.Domain.ContactAvatarStatus.PictureNotFound)
+        if (avatar == null || avatar.Status is Calendars.Domain.ContactAvatarStatus.PictureNotFound or Calendars.Domain.ContactAvatarStatus.NotFound)
         {
             return NotFound("Файл не найден");
         }
