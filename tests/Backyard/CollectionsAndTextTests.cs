@@ -85,7 +85,7 @@ public class CollectionsAndTextTests
         Assert.True(comparer.Equals(new Row(1, null!), new Row(2, null!)));
         Assert.Equal(0, comparer.GetHashCode(new Row(1, null!)));
 
-        Assert.Throws<ArgumentException>(() => Requires.ArgumentNotNull(null!, "arg"));
+        Assert.Throws<ArgumentNullException>(() => Requires.ArgumentNotNull(null!, "arg"));
         Assert.Throws<NullReferenceException>(() => Requires.StringNotNullOrEmpty("", "text"));
         Requires.ObjectNotNull(new object(), "obj");
 

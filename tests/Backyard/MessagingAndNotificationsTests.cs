@@ -142,7 +142,7 @@ public class MessagingAndNotificationsTests
     [Fact]
     public void Validation_attributes_build_a_tree_that_the_configuration_exception_lists()
     {
-        var customer = new Customer { Others = [new Address { City = "Omsk" }, new Address()] };
+        var customer = new Customer { Others = [new Address { City = "Omsk" }, null!, new Address()] };
         var results = new List<ValidationResult>();
 
         Assert.False(Validator.TryValidateObject(customer, new ValidationContext(customer), results, true));
@@ -151,20 +151,20 @@ public class MessagingAndNotificationsTests
         Assert.Equal("Адрес Home неверен", home.ErrorMessage);
         Assert.Equal(["Home"], home.MemberNames);
         var others = Assert.IsType<CompositeValidationResult>(results[1]);
-        Assert.Equal("Валидация Others[1] провалена!", Assert.Single(others.Results).ErrorMessage);
+        Assert.Equal("Валидация Others[2] провалена!", Assert.Single(others.Results).ErrorMessage);
         var message = new ModulesConfigurationException("Ошибка", new Dictionary<Type, List<ValidationResult>> { [typeof(Customer)] = results }).Message;
         Assert.Contains("- Конфигурация Customer:", message);
         Assert.Contains("\t\t\tThe City field is required. (City)", message);
     }
 
     [Fact]
-    public void Collection_attribute_passes_null_and_rejects_non_collections()
+    public void Validation_attributes_pass_null_and_the_collection_one_rejects_non_collections()
     {
         var attribute = new ValidateCollectionAttribute();
 
         Assert.Null(attribute.GetValidationResult(null, new ValidationContext(new object())));
         Assert.Contains("коллекциями", attribute.GetValidationResult(5, new ValidationContext(new object()))!.ErrorMessage);
-        Assert.Throws<ArgumentNullException>(() => new ValidateObjectAttribute().GetValidationResult(null, new ValidationContext(new object())));
+        Assert.Null(new ValidateObjectAttribute().GetValidationResult(null, new ValidationContext(new object())));
     }
 
     [Fact]
@@ -173,7 +173,7 @@ public class MessagingAndNotificationsTests
         var email = new RecordingLogger<NoOpEmailPublisher>();
         var sms = new RecordingLogger<NoOpSmsPublisher>();
 
-        Assert.Null(await new NoOpEmailPublisher(email).SendMessageAsync(new EmailMessage { Body = "b", Subject = "s", To = "to@x" }));
+        Assert.True((await new NoOpEmailPublisher(email).SendMessageAsync(new EmailMessage { Body = "b", Subject = "s", To = "to@x" })).IsSuccess);
         await new NoOpSmsPublisher(sms).SendSmsAsync("+7900", "text", SmsSchedule.Moscow);
 
         Assert.Contains("to@x", Assert.Single(email.Entries).Message);
@@ -191,6 +191,8 @@ public class MessagingAndNotificationsTests
         Assert.NotEqual(SentMessageInfo.Success("a@x"), SentMessageInfo.Failed("a@x", "e"));
         Assert.Equal(TimeSpan.FromHours(3), SmsSchedule.GetForUtcOffset(3).UtcOffset);
         Assert.Equal(TimeSpan.FromHours(7), SmsSchedule.Ekaterinburg.Begin);
+        Assert.Equal(TimeSpan.FromHours(5), SmsSchedule.Ekaterinburg.UtcOffset);
+        Assert.Equal(TimeSpan.FromHours(3), SmsSchedule.Moscow.UtcOffset);
 
         var services = new ServiceCollection();
         IServiceCollection? seen = null;

@@ -149,13 +149,15 @@ public class ModulesTests
     {
         var services = new ServiceCollection();
         var settings = new GreetingSettings("Hi");
-        services.AddBackyardModules<GreeterModule>(builder => builder.Add(settings));
+        services.AddBackyardModules<GreeterModule>(builder => builder.Add(settings).Configure<LimitSettings>(x => x.Limit = 5));
         using var provider = services.BuildServiceProvider();
 
         var configuration = provider.GetRequiredService<IModulesConfiguration>();
         Assert.Same(settings, configuration.Get<GreetingSettings>());
         Assert.Same(settings, configuration.Get<IGreetingSettings>());
         Assert.Throws<ArgumentException>(() => configuration.Get<Marker>());
+        Assert.Equal(5, configuration.Get<LimitSettings>().Limit);
+        Assert.Throws<ArgumentException>(() => configuration.Get<Address>());
         var fallback = new Marker("default");
         Assert.Same(fallback, configuration.Get(fallback));
         Assert.Equal("Hi, Bob", provider.GetRequiredService<IGreeter>().Greet("Bob"));

@@ -39,7 +39,9 @@ namespace Backyard.Configuration
         private TConfig? TryGet<TConfig>() where TConfig : class
         {
             var options = _lazyServiceProvider.Value.GetService<Microsoft.Extensions.Options.IOptions<TConfig>>();
-            if (options == null)
+            // Without added settings or configure actions the options come from the open generic and hold a blank instance.
+            if (options == null || options is not Microsoft.Extensions.Options.OptionsWrapper<TConfig> &&
+                !_lazyServiceProvider.Value.GetServices<Microsoft.Extensions.Options.IConfigureOptions<TConfig>>().Any())
             {
                 return null;
             }

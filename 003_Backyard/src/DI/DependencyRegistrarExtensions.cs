@@ -120,8 +120,9 @@ namespace Backyard.DI
                 ServiceType = descriptor.ServiceType,
                 ImplementationType = descriptor.ImplementationType,
                 ImplementationInstance = descriptor.ImplementationInstance,
-                ImplementationFactory =
-                    (resolver) => descriptor.ImplementationFactory(resolver.Resolve<IServiceProvider>()),
+                ImplementationFactory = descriptor.ImplementationFactory == null
+                    ? null
+                    : (resolver) => descriptor.ImplementationFactory(resolver.Resolve<IServiceProvider>()),
                 Lifestyle = descriptor.Lifetime.ToBackyardLifestyle()
             };
         }

@@ -55,7 +55,7 @@ namespace Backyard.Extentions
     {
         public static void ArgumentNotNull(object argumentValue, string argumentName)
         {
-            ObjectNotNull(argumentValue, argumentName);
+            ArgumentNullException.ThrowIfNull(argumentValue, argumentName);
         }
 
         public static void ObjectNotNull(object obj, string message)

@@ -63,15 +63,37 @@ public class DefaultLockService : ILockService, IAsyncDisposable
         try
         {
             await memoryLock.WaitAsync(timeoutToken.Token).ConfigureAwait(false);
+            if (!IsCurrent(key, memoryLock))
+            {
+                // очистка успела удалить семафор до ожидания: берём блокировку заново на текущем
+                return await AcquireInMemoryLock(key, timeout).ConfigureAwait(false);
+            }
 
             var lockObject = new LockObject();
             lockObject.ReleaseToken.Register(() => memoryLock.Release());
             return lockObject;
         }
+        catch (ObjectDisposedException)
+        {
+            return await AcquireInMemoryLock(key, timeout).ConfigureAwait(false);
+        }
         catch (OperationCanceledException exception)
         {
             throw new AquireLockException(
                 $"Ошибка получения блокировки на ресурс `{key}`. Время ожидания блокировки истекло", exception);
+        }
+    }
+
+    private bool IsCurrent(string key, SemaphoreSlim memoryLock)
+    {
+        try
+        {
+            _cleaningLock.EnterReadLock();
+            return _locks.TryGetValue(key, out var current) && current == memoryLock;
+        }
+        finally
+        {
+            _cleaningLock.ExitReadLock();
         }
     }
 

@@ -27,14 +27,14 @@ public class NoOpEmailPublisher : IEmailPublisher
     public Task<Result<SentMessageInfo> > SendMessageAsync(EmailMessage email, CancellationToken cancellationToken = default)
     {
         _logger.EmailNotSent(email.From, email.To, email.Subject);
-        return Task.FromResult<Result<SentMessageInfo>>(null!);
+        return Task.FromResult(Result<SentMessageInfo>.Success());
     }
 
     /// <inheritdoc/>
     public Task<Result<SentMessageInfo>> SendMessageAsync<T>(TemplatedEmailMessage<T> email, CancellationToken cancellationToken = default)
     {
         _logger.TemplatedEmailNotSent(email.From, email.To, email.TemplateId);
-        return Task.FromResult<Result<SentMessageInfo>>(null!);
+        return Task.FromResult(Result<SentMessageInfo>.Success());
     }
 
     /// <inheritdoc/>
@@ -42,7 +42,7 @@ public class NoOpEmailPublisher : IEmailPublisher
     {
         var recepents = string.Join(',', email.RecipientData!.Select(x => x.To));
         _logger.EmailNotSent(email.From, recepents, email.Subject);
-        return Task.FromResult<Result<IReadOnlyCollection<SentMessageInfo>>>(null!);
+        return Task.FromResult(Result<IReadOnlyCollection<SentMessageInfo>>.Success());
     }
     
     /// <inheritdoc/>
@@ -50,7 +50,7 @@ public class NoOpEmailPublisher : IEmailPublisher
     {
         var recepents = string.Join(',', message.RecipientData!.Select(x => x.To));
         _logger.TemplatedEmailNotSent(message.From, recepents, message.TemplateId);
-        return Task.FromResult<Result<IReadOnlyCollection<SentMessageInfo>>>(null!);
+        return Task.FromResult(Result<IReadOnlyCollection<SentMessageInfo>>.Success());
     }
 
     /// <inheritdoc />

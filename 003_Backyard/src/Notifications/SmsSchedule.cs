@@ -18,7 +18,7 @@ public class SmsSchedule
     {
         Begin = DefaultStartTime,
         End = DefaultEndTime,
-        UtcOffset = TimeSpan.FromHours(6)
+        UtcOffset = TimeSpan.FromHours(5)
     };
 
     /// <summary>
@@ -28,7 +28,7 @@ public class SmsSchedule
     {
         Begin = DefaultStartTime,
         End = DefaultEndTime,
-        UtcOffset = TimeSpan.FromHours(4)
+        UtcOffset = TimeSpan.FromHours(3)
     };
 
     /// <summary>

@@ -24,13 +24,20 @@ public class ValidateCollectionAttribute : ValidationAttribute
 		// A value that is not enumerable fails with a usage error instead of throwing.
 		if (obj is not IEnumerable collection)
 			return new ValidationResult("Ошибка использования атрибута. Атрибут должен использоваться с коллекциями.",
-				new[] { validationContext.DisplayName });
+				validationContext.MemberName != null ? [validationContext.MemberName] : null);
 
 		var i = 0;
 		var resultContainer = new CompositeValidationResult("Валидация " + validationContext.DisplayName + " провалена!");
 
 		foreach (var item in collection)
 		{
+			// A null element has nothing to validate and passes.
+			if (item is null)
+			{
+				i++;
+				continue;
+			}
+
 			var currentValidationResults = new List<ValidationResult>();
 			// Each element gets its own context, so attributes on the element's properties see
 			// that element as the object instance. validateAllProperties makes attributes other

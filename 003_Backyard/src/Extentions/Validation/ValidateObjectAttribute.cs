@@ -15,9 +15,9 @@ public class ValidateObjectAttribute : ValidationAttribute
 	/// <inheritdoc />
 	protected override ValidationResult? IsValid(object? value, ValidationContext validationContext)
 	{
-		// A null value throws ArgumentNullException, whereas the collection attribute lets null
-		// pass.
-		ArgumentNullException.ThrowIfNull(value);
+		// A null value passes, as it does for the collection attribute.
+		if (value is null)
+			return ValidationResult.Success;
 
 		var objectContext = new ValidationContext(value);
 		var validationResults = new List<ValidationResult>();
