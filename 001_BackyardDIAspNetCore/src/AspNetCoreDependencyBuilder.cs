@@ -51,7 +51,8 @@ namespace Backyard.DI.AspNetCore
 				IServiceProvider value = _provider.Value;
 				// Scoped services must come from a scope, because validateScopes rejects resolving
 				// them from the root provider.
-				IServiceProvider serviceProvider = value.CreateScope().ServiceProvider;
+				using IServiceScope scope = value.CreateScope();
+				IServiceProvider serviceProvider = scope.ServiceProvider;
 				foreach (ServiceDescriptor service in _services)
 				{
 					// Open generic registrations cannot be built without type arguments, so they

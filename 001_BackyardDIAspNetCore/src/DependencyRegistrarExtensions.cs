@@ -22,9 +22,8 @@ namespace Backyard.DI.AspNetCore
 			dependencyDescriptor.ServiceType = descriptor.ServiceType;
 			dependencyDescriptor.ImplementationType = descriptor.ImplementationType;
 			dependencyDescriptor.ImplementationInstance = descriptor.ImplementationInstance;
-			// The wrapper is set even when the descriptor has no factory; calling it then invokes
-			// a null delegate.
-			dependencyDescriptor.ImplementationFactory = delegate(IDependencyResolver resolver)
+			// The wrapper is set only when the descriptor has a factory.
+			dependencyDescriptor.ImplementationFactory = descriptor.ImplementationFactory == null ? null : delegate(IDependencyResolver resolver)
 			{
 				// Needs IServiceProvider resolvable from the given resolver so the original
 				// factory gets a provider.
