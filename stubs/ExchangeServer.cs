@@ -34,10 +34,10 @@ internal sealed class ExchangeServer
         return id;
     }
 
-    /// <summary>The attendees that meeting updates went to, in the order they were sent.</summary>
+    /// <summary>The attendees that meeting updates went to, in order.</summary>
     internal List<string?> SentUpdates { get; } = [];
 
-    /// <summary>Keeps the new values and sends the update to every attendee, or only to the added ones.</summary>
+    /// <summary>Keeps the new values and notes the update for every attendee, or only for the added ones.</summary>
     internal void Update(ItemId id, Dictionary<PropertyDefinitionBase, object?> values, SendInvitationsOrCancellationsMode mode) =>
         Change(id, stored =>
         {
