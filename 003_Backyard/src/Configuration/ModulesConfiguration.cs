@@ -39,7 +39,7 @@ namespace Backyard.Configuration
         private TConfig? TryGet<TConfig>() where TConfig : class
         {
             var options = _lazyServiceProvider.Value.GetService<Microsoft.Extensions.Options.IOptions<TConfig>>();
-            // Without added settings or configure actions the options come from the open generic and hold a blank instance.
+            // Без добавленных настроек и действий настройки опции берутся из открытого generic и хранят пустой экземпляр
             if (options == null || options is not Microsoft.Extensions.Options.OptionsWrapper<TConfig> &&
                 !_lazyServiceProvider.Value.GetServices<Microsoft.Extensions.Options.IConfigureOptions<TConfig>>().Any())
             {
