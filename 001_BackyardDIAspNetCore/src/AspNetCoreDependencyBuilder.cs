@@ -48,11 +48,11 @@ namespace Backyard.DI.AspNetCore
 		{
 			if (!_verified)
 			{
-				IServiceProvider value = _provider.Value;
+				IServiceProvider rootProvider = _provider.Value;
 				// Scoped services must come from a scope, because validateScopes rejects resolving
 				// them from the root provider.
-				using IServiceScope scope = value.CreateScope();
-				IServiceProvider serviceProvider = scope.ServiceProvider;
+				using IServiceScope scope = rootProvider.CreateScope();
+				IServiceProvider scopedProvider = scope.ServiceProvider;
 				foreach (ServiceDescriptor service in _services)
 				{
 					// Open generic registrations cannot be built without type arguments, so they
@@ -63,16 +63,16 @@ namespace Backyard.DI.AspNetCore
 						{
 							if (service.Lifetime == ServiceLifetime.Scoped)
 							{
-								serviceProvider.GetRequiredService(service.ServiceType);
+								scopedProvider.GetRequiredService(service.ServiceType);
 							}
 							else
 							{
-								value.GetRequiredService(service.ServiceType);
+								rootProvider.GetRequiredService(service.ServiceType);
 							}
 						}
 						catch (InvalidOperationException)
 						{
-							serviceProvider.GetRequiredService(service.ServiceType);
+							scopedProvider.GetRequiredService(service.ServiceType);
 						}
 					}
 				}
@@ -84,7 +84,7 @@ namespace Backyard.DI.AspNetCore
 		{
 			// Added here, after all module registrations, so it is the last IDependencyResolver
 			// descriptor and wins on resolve.
-			_services.AddSingleton<IDependencyResolver>((IServiceProvider p) => new DependencyResolver(p));
+			_services.AddSingleton<IDependencyResolver>(p => new DependencyResolver(p));
 			return _services.BuildServiceProvider(validateScopes: true);
 		}
 	}

@@ -25,8 +25,8 @@ namespace Backyard.DI.AspNetCore
 		public IDependencyRegistrar Register(Type type, Type impl, DependencyLifestyle lifestyle)
 		{
 			EnsureNotDisposed();
-			ServiceDescriptor item = new ServiceDescriptor(type, impl, lifestyle.ToAspNetCoreLifetime());
-			_services.Add(item);
+			ServiceDescriptor serviceDescriptor = new ServiceDescriptor(type, impl, lifestyle.ToAspNetCoreLifetime());
+			_services.Add(serviceDescriptor);
 			return this;
 		}
 
@@ -42,9 +42,9 @@ namespace Backyard.DI.AspNetCore
 			EnsureNotDisposed();
 			// Each call gets a fresh resolver over whichever provider (root or scope) is building
 			// the service, so scoped factories see their own scope.
-			Func<IServiceProvider, object> implementationFactory = (IServiceProvider services) => factoryMethod(new DependencyResolver(services));
-			ServiceDescriptor item = new ServiceDescriptor(type, implementationFactory, lifestyle.ToAspNetCoreLifetime());
-			_services.Add(item);
+			Func<IServiceProvider, object> implementationFactory = services => factoryMethod(new DependencyResolver(services));
+			ServiceDescriptor serviceDescriptor = new ServiceDescriptor(type, implementationFactory, lifestyle.ToAspNetCoreLifetime());
+			_services.Add(serviceDescriptor);
 			return this;
 		}
 
@@ -52,9 +52,7 @@ namespace Backyard.DI.AspNetCore
 		{
 			// Returns all matches in registration order, including ones added directly to the
 			// collection, and an empty array when none match.
-			return (from x in _services
-				where x.ServiceType == serviceType
-				select x).Select((ServiceDescriptor x) => x.ToBackyardDescriptor()).ToArray();
+			return _services.Where(x => x.ServiceType == serviceType).Select(x => x.ToBackyardDescriptor()).ToArray();
 		}
 
 		public void Dispose()

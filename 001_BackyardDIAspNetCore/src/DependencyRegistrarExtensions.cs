@@ -23,12 +23,11 @@ namespace Backyard.DI.AspNetCore
 			dependencyDescriptor.ImplementationType = descriptor.ImplementationType;
 			dependencyDescriptor.ImplementationInstance = descriptor.ImplementationInstance;
 			// The wrapper is set only when the descriptor has a factory.
-			dependencyDescriptor.ImplementationFactory = descriptor.ImplementationFactory == null ? null : delegate(IDependencyResolver resolver)
+			dependencyDescriptor.ImplementationFactory = descriptor.ImplementationFactory == null ? null : resolver =>
 			{
 				// Needs IServiceProvider resolvable from the given resolver so the original
 				// factory gets a provider.
-				IServiceProvider arg = resolver.Resolve<IServiceProvider>();
-				return descriptor.ImplementationFactory(arg);
+				return descriptor.ImplementationFactory(resolver.Resolve<IServiceProvider>());
 			};
 			dependencyDescriptor.Lifestyle = descriptor.Lifetime.ToBackyardLifestyle();
 			return dependencyDescriptor;

@@ -30,21 +30,21 @@ namespace Backyard.DI.AspNetCore
 					return service;
 				}
 			}
-			catch (TypeInitializationException aggregateException)
+			catch (TypeInitializationException exception)
 			{
-				throw new TypeResolvingException(type, aggregateException);
+				throw new TypeResolvingException(type, exception);
 			}
 			throw new TypeResolvingException(type);
 		}
 
 		private IServiceProvider TryResolveScopedProvider()
 		{
-			IHttpContextAccessor service = _provider.GetService<IHttpContextAccessor>();
+			IHttpContextAccessor httpContextAccessor = _provider.GetService<IHttpContextAccessor>();
 			// Inside an HTTP request a root resolver uses the request's scope, so scoped services
 			// resolve there; scope resolvers keep their own provider.
-			if (service?.HttpContext != null && !_scopedResolver)
+			if (httpContextAccessor?.HttpContext != null && !_scopedResolver)
 			{
-				return service.HttpContext.RequestServices;
+				return httpContextAccessor.HttpContext.RequestServices;
 			}
 			return _provider;
 		}

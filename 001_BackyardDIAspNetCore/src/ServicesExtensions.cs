@@ -21,13 +21,13 @@ namespace Backyard.DI.AspNetCore
 
 		public static IHostBuilder UseBackyard<TStartupModule>(this IHostBuilder hostBuilder, Action<HostBuilderContext, IModulesConfigurationBuilder> buildConfiguration) where TStartupModule : IModule, new()
 		{
-			hostBuilder.ConfigureServices(delegate(HostBuilderContext context, IServiceCollection services)
+			hostBuilder.ConfigureServices((context, services) =>
 			{
 				// Transient is enough because the host resolves its hosted services once.
 				services.AddTransient<IHostedService, BackyardHostedService>();
-				ConfigureModuleManager<TStartupModule>(services, delegate(IModulesConfigurationBuilder builder)
+				ConfigureModuleManager<TStartupModule>(services, builder =>
 				{
-					builder.ConfigureModuleManager(delegate(ModuleManagerConfiguration x)
+					builder.ConfigureModuleManager(x =>
 					{
 						// Set before the caller's callback, so the caller can still override the
 						// verification mode.
