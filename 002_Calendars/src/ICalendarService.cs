@@ -39,9 +39,9 @@ public interface ICalendarService
     /// <param name="mailBox">Target mail box</param>
     /// <param name="calendarName">Target calendar name</param>
     /// <param name="baseUrl">For url events. Example: https://mail.example </param>
-    /// <param name="сalendarEvent">Event to create</param>
+    /// <param name="calendarEvent">Event to create</param>
     /// <returns>Calendar event was created</returns>
-    Task<CalendarEvent> CreateEvent(string mailBox, string calendarName, Uri baseUrl, CalendarEvent сalendarEvent);
+    Task<CalendarEvent> CreateEvent(string mailBox, string calendarName, Uri baseUrl, CalendarEvent calendarEvent);
 
     /// <summary>
     /// Edit event
@@ -49,7 +49,7 @@ public interface ICalendarService
     /// <param name="mailBox">Target mail box</param>
     /// <param name="calendarName">Target calendar name</param>
     /// <param name="uniqueId">Unique id event for modified</param>
-    /// <param name="createCalendarEventModel">Model of ical</param>
+    /// <param name="calendarEvent">Model of ical</param>
     /// <remarks>
     /// <para>
     /// The element is distinguished using the data <paramref name="uniqueId"/>
@@ -61,7 +61,7 @@ public interface ICalendarService
     /// Replace all class of Exchange Event
     /// </para>
     /// </remarks>
-    Task EditEvent(string mailBox, string calendarName, string uniqueId, CalendarEvent createCalendarEventModel);
+    Task EditEvent(string mailBox, string calendarName, string uniqueId, CalendarEvent calendarEvent);
 
     /// <summary>
     /// Cancel appointment
