@@ -84,8 +84,7 @@ internal class EwsConnector : IEwsConnector
         var itemId = new ItemId(uniqueId.ToUniqueId());
         var appointment = await AppointmentBind(itemId, EwsCalendarProperty.AppointmentPropertySetDetailedWithBody);
         var sendMode = BuildSendInvitationsMode(calendarEvent, appointment);
-        var isModify = appointment.TryModify(calendarEvent);
-        if(!isModify)
+        if(!appointment.TryModify(calendarEvent))
             return;
         try
         {
@@ -198,9 +197,9 @@ internal class EwsConnector : IEwsConnector
         {
             switch(e.InnerException)
             {
-                case WebException { Status: WebExceptionStatus.NameResolutionFailure } socketException:
+                case WebException { Status: WebExceptionStatus.NameResolutionFailure } webException:
                     throw new UnauthorizedAccessException(
-                        e.Message, socketException);
+                        e.Message, webException);
                 case WebException { Status: WebExceptionStatus.ReceiveFailure } webException:
                     throw new CalendarServerForbiddenException(e.Message, webException);
                 case WebException webException:
@@ -222,23 +221,20 @@ internal class EwsConnector : IEwsConnector
     private async Task<FindItemsResults<Appointment>> FindAppointmentsRequestList(string calendarEmail,
         DateTime startDate, DateTime endDate, int? take = default)
     {
-        var cView = ExtractCView(startDate, endDate, take);
+        var calendarView = BuildCalendarView(startDate, endDate, take);
         var folderId = new FolderId(WellKnownFolderName.Calendar, calendarEmail);
-        var appointments = await _serviceManagedApi.FindAppointments(folderId, cView);
-        return appointments;
+        return await _serviceManagedApi.FindAppointments(folderId, calendarView);
     }
 
-    private static CalendarView ExtractCView(DateTime startDate, DateTime endDate, int? take = default)
+    private static CalendarView BuildCalendarView(DateTime startDate, DateTime endDate, int? take = default)
     {
         var fieldsForView = new PropertySet(BasePropertySet.IdOnly, AppointmentSchema.Start, AppointmentSchema.End);
         if(take.HasValue)
         {
-            var folderViewEvents = new CalendarView(startDate, endDate, take.Value) { PropertySet = fieldsForView };
-            return folderViewEvents;
+            return new CalendarView(startDate, endDate, take.Value) { PropertySet = fieldsForView };
         }
 
-        var view = new CalendarView(startDate, endDate) { PropertySet = fieldsForView };
-        return view;
+        return new CalendarView(startDate, endDate) { PropertySet = fieldsForView };
     }
 
     private static Task UpdateCalendarEvent(Appointment ewsAppointment,
@@ -250,11 +246,11 @@ internal class EwsConnector : IEwsConnector
         IEnumerable<Item> items, PropertySet propertySet) =>
         Retry.DoAsync(() => _serviceManagedApi.LoadPropertiesForItems(items, propertySet),
             IsExchangeRequestRetry,
-            respTask =>
+            responses =>
             {
-                if(respTask.OverallResult == ServiceResult.Success)
+                if(responses.OverallResult == ServiceResult.Success)
                     return;
-                var errorResponse = respTask.First(x => x.ErrorCode != ServiceError.NoError);
+                var errorResponse = responses.First(x => x.ErrorCode != ServiceError.NoError);
                 throw new CalendarCommunicationException(
                     $"Ошибка при загрузке дополнительной информации о событиях в календаре. {errorResponse}");
             },

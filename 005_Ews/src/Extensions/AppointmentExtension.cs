@@ -44,15 +44,15 @@ internal static class AppointmentExtension
         }
 
         var attendeeList = new List<Attendee>();
-        if (appointment.TryGetProperty(AppointmentSchema.OptionalAttendees, out AttendeeCollection optionalAttendee))
+        if (appointment.TryGetProperty(AppointmentSchema.OptionalAttendees, out AttendeeCollection optionalAttendees))
         {
-            attendeeList.AddRange(optionalAttendee.Select(attendee =>
+            attendeeList.AddRange(optionalAttendees.Select(attendee =>
                 attendee.MapAttendee("OPT-PARTICIPANT")));
         }
 
-        if (appointment.TryGetProperty(AppointmentSchema.RequiredAttendees, out AttendeeCollection requiredAttendee))
+        if (appointment.TryGetProperty(AppointmentSchema.RequiredAttendees, out AttendeeCollection requiredAttendees))
         {
-            attendeeList.AddRange(requiredAttendee.Select(attendee =>
+            attendeeList.AddRange(requiredAttendees.Select(attendee =>
                 attendee.MapAttendee("REQ-PARTICIPANT")));
         }
 
@@ -69,8 +69,8 @@ internal static class AppointmentExtension
 
     private static string ToUriString(Item appointment, string mailbox)
     {
-        var uri = Convert.ToBase64String(Encoding.UTF8.GetBytes(appointment.Id.UniqueId));
-        return $"{Folder}/{mailbox}/Calendar/{uri}.ics";
+        var uid = Convert.ToBase64String(Encoding.UTF8.GetBytes(appointment.Id.UniqueId));
+        return $"{Folder}/{mailbox}/Calendar/{uid}.ics";
     }
 
     private static Attendee MapAttendee(this EmailAddress calendarAttendee, string role)
@@ -92,8 +92,7 @@ internal static class AppointmentExtension
 
     private static Organizer ToOrganizer(this EmailAddress organizer)
     {
-        var address = organizer.Address;
-        var mailTo = $"mailto:{address}";
+        var mailTo = $"mailto:{organizer.Address}";
         return new Organizer(mailTo)
         {
             SentBy = new Uri(mailTo),

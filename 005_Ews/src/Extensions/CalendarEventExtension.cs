@@ -10,7 +10,7 @@ namespace Ews.Extensions;
 
 internal static class CalendarEventExtension
 {
-    private static readonly Duration DefaultRemindMinute = Duration.FromMinutes(15);
+    private static readonly Duration DefaultReminder = Duration.FromMinutes(15);
     public static Appointment ToAppointment(
         this CalendarEvent calendarEvent,
         ExchangeService exchangeService,
@@ -81,7 +81,7 @@ internal static class CalendarEventExtension
         }
 
         var remind = -calendarEvent.Alarms.FirstOrDefault()?.Trigger?.Duration
-                     ?? DefaultRemindMinute;
+                     ?? DefaultReminder;
         return currentAppointment.ReminderMinutesBeforeStart != (int)remind.ToTimeSpanUnspecified().TotalMinutes;
     }
 
@@ -115,7 +115,7 @@ internal static class CalendarEventExtension
         }
 
         var remind = -calendarEvent.Alarms.FirstOrDefault()?.Trigger?.Duration
-                     ?? DefaultRemindMinute;
+                     ?? DefaultReminder;
         appointment.ReminderMinutesBeforeStart = (int)remind.ToTimeSpanUnspecified().TotalMinutes;
         appointment.IsReminderSet = true;
     }
