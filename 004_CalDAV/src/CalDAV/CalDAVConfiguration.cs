@@ -8,11 +8,11 @@ namespace CalDAV;
 
 public class CalDavAdapterConfiguration : IEwsCalendarConfiguration, ICalDavConfiguration
 {
-    private readonly Microsoft.Extensions.Configuration.IConfiguration _сonfiguration;
+    private readonly Microsoft.Extensions.Configuration.IConfiguration _configuration;
 
     public CalDavAdapterConfiguration(Microsoft.Extensions.Configuration.IConfiguration configuration)
     {
-        _сonfiguration = configuration;
+        _configuration = configuration;
     }
 
     public string UserName => GetValue("Name");
@@ -41,7 +41,7 @@ public class CalDavAdapterConfiguration : IEwsCalendarConfiguration, ICalDavConf
             return ExchangeVersion.Exchange2013;
         }
 
-        ExchangeVersion result = exchangeVersion switch
+        return exchangeVersion switch
         {
             "Exchange2007_SP1" => ExchangeVersion.Exchange2007_SP1,
             "Exchange2010" => ExchangeVersion.Exchange2010,
@@ -53,12 +53,11 @@ public class CalDavAdapterConfiguration : IEwsCalendarConfiguration, ICalDavConf
             "V2015_10_05" => ExchangeVersion.V2015_10_05,
             _ => throw new ArgumentException($"Не верно указана версия сервера exchange = {exchangeVersion}")
         };
-        return result;
     }
 
     private string GetValue(string key)
     {
-        return _сonfiguration[key];
+        return _configuration[key];
     }
 }
 

@@ -19,7 +19,7 @@ class Program
     {
         return Host.CreateDefaultBuilder(args)
             .ConfigureWebHostDefaults(webBuilder =>
-                webBuilder.UseSerilog((hosingContext, loggerConfig) => loggerConfig.ReadFrom.Configuration(hosingContext.Configuration))
+                webBuilder.UseSerilog((hostingContext, loggerConfig) => loggerConfig.ReadFrom.Configuration(hostingContext.Configuration))
                     .UseStartup<Startup>())
             .UseBackyard<CalDavAdapterWebModule>((ctx, builder) =>
             {

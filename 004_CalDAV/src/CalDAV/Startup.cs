@@ -10,9 +10,9 @@ namespace CalDAV;
 
 public class Startup
 {
-    public void ConfigureServices(IServiceCollection service)
+    public void ConfigureServices(IServiceCollection services)
     {
-        service.AddHttpClient()
+        services.AddHttpClient()
             .AddMemoryCache()
             .AddControllers(options =>
             {

@@ -23,13 +23,13 @@ public class AuthorizationByApiTokenAttribute : ActionFilterAttribute
             return;
         }
 
-        if (!(context.HttpContext.RequestServices.GetService(typeof(ICalDavConfiguration)) is ICalDavConfiguration _configuration))
+        if (!(context.HttpContext.RequestServices.GetService(typeof(ICalDavConfiguration)) is ICalDavConfiguration configuration))
         {
             throw new InvalidConstraintException("IExecutionContext not registered");
         }
 
         var clientBaseToken = clientApiKey.ToString().Replace(AuthPrefix, string.Empty);
-        var serverBaseToken = ToBase64String(_configuration);
+        var serverBaseToken = ToBase64String(configuration);
         if (string.IsNullOrEmpty(clientApiKey) || clientBaseToken != serverBaseToken)
         {
             logger!.Warn("apiKey is not valid");

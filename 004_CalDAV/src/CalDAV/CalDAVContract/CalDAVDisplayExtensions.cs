@@ -137,20 +137,20 @@ internal static class CalDavExtensions
     public static string ToCalDavCalendarXDocument(this CalDavCalendar calDavCalendar)
     {
         var serializer = new System.Xml.Serialization.XmlSerializer(typeof(CalDavCalendar));
-        using var sww = new Utf8StringWriter();
-        using (var writer = XmlWriter.Create(sww, new XmlWriterSettings { Encoding = System.Text.Encoding.UTF8 }))
+        using var stringWriter = new Utf8StringWriter();
+        using (var writer = XmlWriter.Create(stringWriter, new XmlWriterSettings { Encoding = System.Text.Encoding.UTF8 }))
         {
             serializer.Serialize(writer, calDavCalendar);
         }
 
-        return sww.ToString();
+        return stringWriter.ToString();
     }
 
-    public static string Serialized(this Ical.Net.CalendarComponents.CalendarEvent item)
+    public static string Serialized(this Ical.Net.CalendarComponents.CalendarEvent calendarEvent)
     {
         var serializer = new CalendarSerializer();
         var calendar = new Ical.Net.Calendar();
-        calendar.Events.Add(item);
+        calendar.Events.Add(calendarEvent);
         return serializer.SerializeToString(calendar);
     }
 }

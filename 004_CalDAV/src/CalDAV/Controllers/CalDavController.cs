@@ -33,7 +33,7 @@ namespace CalDAV.Controllers
         {
             Response.Headers.Add("Allow", "HEAD, GET, REPORT, PUT, DELETE");
             Response.Headers.Add("DAV", "1, 2, access-control, calendar-access");
-            return Task.FromResult((IActionResult)StatusCode(200));
+            return Task.FromResult((IActionResult)StatusCode(StatusCodes.Status200OK));
         }
         
         [AcceptVerbs("REPORT")]
@@ -74,10 +74,7 @@ namespace CalDAV.Controllers
                 ConvertToDateTime(filterObject.Filter.Query.CompFilter.TimeRange.Start),
                 ConvertToDateTime(filterObject.Filter.Query.CompFilter.TimeRange.End), take);
 
-            var baseEvents = events.ToList();
-            
-            var calDavCalendar = baseEvents.ToCalDavCalendar();
-            var result = calDavCalendar.ToCalDavCalendarXDocument();
+            var result = events.ToCalDavCalendar().ToCalDavCalendarXDocument();
             
             if (result == null)
             {
@@ -97,9 +94,7 @@ namespace CalDAV.Controllers
                 return NotFound();
             }
 
-            var @event = result.Serialized();
-            
-            return ToCalendarResult(@event);
+            return ToCalendarResult(result.Serialized());
         }
 
         [HttpDelete]
@@ -110,16 +105,16 @@ namespace CalDAV.Controllers
 
             Response.Headers.Add(CalDavHeaders.CTag, Guid.NewGuid().ToString());
             
-            return StatusCode(204);
+            return StatusCode(StatusCodes.Status204NoContent);
         }
 
         [HttpPut]
         [Consumes("text/calendar")]
         [Route("{mailBox}/{calendarName}/{uniqueId}.ics")]
         public async Task<IActionResult> Edit(string mailBox, string calendarName, string uniqueId,
-            [FromBody] string href)
+            [FromBody] string content)
         {
-            var calendar = Calendar.Load(href);
+            var calendar = Calendar.Load(content);
             if (calendar.Events.Count > 1)
             {
                 return BadRequest("Неверный формат. Редактирование более одного события запрещено");
@@ -133,7 +128,7 @@ namespace CalDAV.Controllers
 
             Response.Headers.Add(CalDavHeaders.ETag, DateTime.UtcNow.GetHashCode().ToString());
             
-            if (@uniqueId.NotCorrect())
+            if (uniqueId.NotCorrect())
             {
                 return await CreateAppointment(mailBox, calendarName, calendarEvent);
             }
@@ -146,7 +141,7 @@ namespace CalDAV.Controllers
             
             await _calendarService.EditEvent(mailBox, calendarName, uniqueId, calendarEvent);
 
-            return StatusCode(204);
+            return StatusCode(StatusCodes.Status204NoContent);
         }
 
         private async Task<IActionResult> CreateAppointment(string mailBox, string calendarName, CalendarEvent calendarEvent)
@@ -157,7 +152,7 @@ namespace CalDAV.Controllers
             {
                 Content = result?.Serialized(),
                 ContentType = CalDavContentType.ICalendar,
-                StatusCode = 201
+                StatusCode = StatusCodes.Status201Created
             };
         }
         private async Task<ActionResult<XDocument>> FindEventByUid(string mailBox, string calendarName, string uniqueId)
@@ -168,10 +163,7 @@ namespace CalDAV.Controllers
                 return NotFound();
             }
 
-            var calDavCalendar = new[] {result}.ToCalDavCalendar();
-            var stringContent = calDavCalendar.ToCalDavCalendarXDocument();
-
-            return ToXmlContentResult(stringContent);
+            return ToXmlContentResult(new[] {result}.ToCalDavCalendar().ToCalDavCalendarXDocument());
         }
 
         private static ContentResult ToXmlContentResult(string content)
@@ -180,7 +172,7 @@ namespace CalDAV.Controllers
             {
                 Content = content,
                 ContentType = "text/xml",
-                StatusCode = 207
+                StatusCode = StatusCodes.Status207MultiStatus
             };
         }
         
@@ -190,15 +182,13 @@ namespace CalDAV.Controllers
             {
                 Content = content,
                 ContentType = CalDavContentType.ICalendar,
-                StatusCode = 200
+                StatusCode = StatusCodes.Status200OK
             };
         }
         
         private static DateTime ConvertToDateTime(string date)
         {
-            var time = new CalDateTime(date);
-
-            return time.AsUtc;
+            return new CalDateTime(date).AsUtc;
         }
 
         private Uri BuildBaseUri()

@@ -39,8 +39,7 @@ public class CalDavApiExceptionHandler : IActionFilter
         var error = new Error(context.Exception, mapping, _hostEnvironment.IsDevelopment());
         context.Result = new ObjectResult(error)
         {
-            StatusCode = (int?)mapping.Code,
-            Value = error
+            StatusCode = (int?)mapping.Code
         };
         _logger.WarnException("Business logic error {mappingCode} in {path} - {errorMessage}", context.Exception, (int)mapping.Code,
             context.HttpContext.Request.Path.ToString(), error.ErrorMessage);
