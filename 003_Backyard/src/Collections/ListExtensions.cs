@@ -17,10 +17,10 @@
 
     private static void SortByDependenciesVisit<T>(T item, Func<T, IEnumerable<T>> getDependencies, List<T> sorted, Dictionary<T, bool> visited)
     {
-      if (visited.TryGetValue(item, out var inProress))
+      if (visited.TryGetValue(item, out var inProgress))
       {
-        if (inProress)
-          throw new ArgumentException($"Cyclic dependency found! Item: " + item);
+        if (inProgress)
+          throw new ArgumentException("Cyclic dependency found! Item: " + item);
       }
       else
       {

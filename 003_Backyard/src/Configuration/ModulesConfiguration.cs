@@ -1,7 +1,6 @@
 using System;
 using Backyard.DI;
 using Microsoft.Extensions.DependencyInjection;
-using ArgumentException = System.ArgumentException;
 
 namespace Backyard.Configuration
 {

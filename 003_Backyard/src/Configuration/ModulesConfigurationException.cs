@@ -61,11 +61,11 @@ public class ModulesConfigurationException : Exception
 	}
 
 	private static void AppendResultsMessageRecursive(StringBuilder messageBuilder,
-		IEnumerable<ValidationResult> validationResult,
+		IEnumerable<ValidationResult> validationResults,
 		int tabs)
 	{
 		var tabsString = new string('\t', tabs);
-		foreach (var result in validationResult)
+		foreach (var result in validationResults)
 		{
 			// Each line shows the result's ToString, which for a ValidationResult is its
 			// ErrorMessage, followed by the comma-joined member names, for example "\tValue is

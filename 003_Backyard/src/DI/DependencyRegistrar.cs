@@ -42,8 +42,8 @@ namespace Backyard.DI
         {
             EnsureNotDisposed();
 
-            var func = new Func<IServiceProvider, object>((services) => factoryMethod(new DependencyResolver(services)));
-            var serviceDescriptor = new ServiceDescriptor(type, func, lifestyle.ToAspNetCoreLifetime());
+            var implementationFactory = new Func<IServiceProvider, object>((services) => factoryMethod(new DependencyResolver(services)));
+            var serviceDescriptor = new ServiceDescriptor(type, implementationFactory, lifestyle.ToAspNetCoreLifetime());
 
             _services.Add(serviceDescriptor);
 

@@ -13,7 +13,7 @@ namespace Backyard.DI;
 [Obsolete("Стоит использовать встроенную валидацию при создании ServiceProvider. Будет убрано в v4")]
 public class DependencyVerifier(IServiceCollection services) : IDependencyVerifier
 {
-	private readonly Dictionary<int, bool> verified = new();
+	private readonly Dictionary<int, bool> _verified = new();
 	private readonly IServiceCollection _services = services;
 
 	/// <inheritdoc />
@@ -21,7 +21,7 @@ public class DependencyVerifier(IServiceCollection services) : IDependencyVerifi
 	{
 		// Keys are hash codes, so any provider whose hash matches one already recorded is treated
 		// as verified.
-		if (verified.ContainsKey(resolver.GetHashCode())) return;
+		if (_verified.ContainsKey(resolver.GetHashCode())) return;
 
 		using var scope = resolver.CreateScope();
 		var provider = scope.ServiceProvider;
@@ -53,6 +53,6 @@ public class DependencyVerifier(IServiceCollection services) : IDependencyVerifi
 			}
 		}
 
-		verified[resolver.GetHashCode()] = true;
+		_verified[resolver.GetHashCode()] = true;
 	}
 }

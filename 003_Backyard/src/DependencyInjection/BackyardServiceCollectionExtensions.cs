@@ -41,8 +41,8 @@ public static class BackyardServiceCollectionExtensions
 		{
 			DependencyVerification = VerificationMode.Disabled
 		};
-		var mm = new ModuleManager(services, config);
-		mm.Configure<TStartupModule>();
+		var moduleManager = new ModuleManager(services, config);
+		moduleManager.Configure<TStartupModule>();
 
 		return services;
 	}

@@ -38,7 +38,7 @@ public static class StringExtensions
 		// The state tuple is passed into a static lambda, so the callback captures nothing and
 		// writes straight into the new string's buffer.
 		return string.Create(GetSeparationOutputLength(str.Length, partLength, separator.Length),
-			(str, partLength: partLength, separator), static (chars, state) =>
+			(str, partLength, separator), static (chars, state) =>
 				Separate(state.str, state.partLength, state.separator, chars));
 	}
 

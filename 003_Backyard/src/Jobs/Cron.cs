@@ -77,19 +77,19 @@ public struct Cron : IEquatable<Cron>
     public TimeZoneInfo TimeZone { get; }
 
     /// <summary> Собственные настроенные Выражения </summary>
-    /// <param name="cronExpressions">Шаблон выражения для выполнения периодической задачи</param>
+    /// <param name="cronExpression">Шаблон выражения для выполнения периодической задачи</param>
     /// <param name="timeZone">Часовой пояс выполнения задачи</param>
     /// <returns> </returns>
     /// <exception cref="FormatException"> Укажите 5 полей выражения. </exception>
-    public static Cron Create(string cronExpressions, TimeZoneInfo? timeZone = null)
+    public static Cron Create(string cronExpression, TimeZoneInfo? timeZone = null)
     {
-        ArgumentNullException.ThrowIfNull(cronExpressions);
+        ArgumentNullException.ThrowIfNull(cronExpression);
 
         // Six slots let an extra field be detected: with more than five fields, Split puts the
         // remainder in the last slot and returns 6, which the check below rejects. Only the space
         // character separates fields, and runs of spaces are skipped by RemoveEmptyEntries.
         Span<Range> expressionRanges = stackalloc Range[6];
-        var numberOfExpressions = cronExpressions.AsSpan()
+        var numberOfExpressions = cronExpression.AsSpan()
             .Split(expressionRanges, ' ', StringSplitOptions.RemoveEmptyEntries);
 
         // Only the count is checked, so field contents such as "1#3" or "MON-FRI" pass through as
@@ -101,7 +101,7 @@ public struct Cron : IEquatable<Cron>
             throw new FormatException(errorMessage);
         }
 
-        return new Cron(cronExpressions, timeZone);
+        return new Cron(cronExpression, timeZone);
     }
 
     /// <summary>

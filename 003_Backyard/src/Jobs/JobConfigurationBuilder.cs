@@ -17,8 +17,7 @@ public class JobConfigurationBuilder : IJobConfigurationBuilder
     {
         // Calling UseRetry again replaces the earlier policy; without a strategy, quadratic
         // backoff is used.
-        var retryPolicy = new JobRetryPolicy(retryCount, retryStrategy ?? new SquareBackoffRetryStrategy());
-        _configuration.RetryPolicy = retryPolicy;
+        _configuration.RetryPolicy = new JobRetryPolicy(retryCount, retryStrategy ?? new SquareBackoffRetryStrategy());
 
         return this;
     }

@@ -24,24 +24,24 @@ public static class JobRegistrationExtensions
     }
     
     public static IServiceCollection RegisterJob<T>(
-        this IServiceCollection configuration,
+        this IServiceCollection services,
         Action<IJobConfigurationBuilder>? buildJobConfig = null)
         where T : IJob
     {
-        RegisterJob(configuration, typeof(T), buildJobConfig);
+        RegisterJob(services, typeof(T), buildJobConfig);
 
-        return configuration;
+        return services;
     }
 
     public static IServiceCollection RegisterJob<T, TSettings>(
-        this IServiceCollection configuration,
+        this IServiceCollection services,
         Action<IJobConfigurationBuilder>? buildJobConfig = null)
         where T : IJob<TSettings>
         where TSettings : class
     {
-        RegisterJob(configuration, typeof(T), buildJobConfig);
+        RegisterJob(services, typeof(T), buildJobConfig);
 
-        return configuration;
+        return services;
     }
 
     public static void EnsuresJobRegistration<T>(this JobRegistrationConfiguration configuration)

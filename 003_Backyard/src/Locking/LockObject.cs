@@ -5,7 +5,7 @@ public sealed class LockObject : IDisposable, IAsyncDisposable
     public CancellationToken ReleaseToken { get; }
 
     private readonly CancellationTokenSource _releaseTokenSource = new();
-    private Func<Task>? _waitOnDisposeTask;
+    private Func<Task>? _disposeAction;
     private bool _disposed;
 
     [Obsolete("Зарегистрируйте действие явно через ReleaseToken. Будет убрано в v4")]
@@ -22,7 +22,7 @@ public sealed class LockObject : IDisposable, IAsyncDisposable
 
     public void RunOnDispose(Func<Task> action)
     {
-        _waitOnDisposeTask = action;
+        _disposeAction = action;
     }
 
     public void Dispose()
@@ -34,7 +34,7 @@ public sealed class LockObject : IDisposable, IAsyncDisposable
 
         _disposed = true;
         _releaseTokenSource.Cancel();
-        _waitOnDisposeTask?.Invoke().GetAwaiter().GetResult();
+        _disposeAction?.Invoke().GetAwaiter().GetResult();
         _releaseTokenSource.Dispose();
     }
 
@@ -47,9 +47,9 @@ public sealed class LockObject : IDisposable, IAsyncDisposable
 
         _disposed = true;
         await _releaseTokenSource.CancelAsync();
-        if (_waitOnDisposeTask != null)
+        if (_disposeAction != null)
         {
-            await _waitOnDisposeTask();
+            await _disposeAction();
         }
 
         _releaseTokenSource.Dispose();

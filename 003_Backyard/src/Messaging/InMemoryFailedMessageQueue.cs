@@ -2,7 +2,7 @@ using System.Collections.Concurrent;
 
 namespace Backyard.Messaging;
 
-[Obsolete($"Не предназначен для внешнего использования. Будет убрано в v4")]
+[Obsolete("Не предназначен для внешнего использования. Будет убрано в v4")]
 public class InMemoryFailedMessageQueue : IFailedMessageQueue
 {
     private readonly ConcurrentQueue<FailedMessage> _failedEventQueue;

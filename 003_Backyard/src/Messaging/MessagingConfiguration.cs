@@ -11,8 +11,8 @@ public sealed class MessagingConfiguration : IValidatableObject
         foreach (var type in ConsumerTypes)
         {
             if (!type.GetInterfaces()
-                    .Where(type => type.IsGenericType)
-                    .Select(type => type.GetGenericTypeDefinition())
+                    .Where(i => i.IsGenericType)
+                    .Select(i => i.GetGenericTypeDefinition())
                     .Any(t => typeof(IMessageConsumer<>).IsAssignableFrom(t)))
             {
                 yield return new ValidationResult($"{type.Name} не реализует IMessageConsumer");

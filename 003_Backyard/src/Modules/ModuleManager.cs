@@ -15,7 +15,7 @@ using System.Reflection;
 
 namespace Backyard.Modules;
 
-[Obsolete($"Не предназначен для внешнего использования. Будет убрано в v4")]
+[Obsolete("Не предназначен для внешнего использования. Будет убрано в v4")]
 public class ModuleManager
 {
     private readonly IServiceCollection _services;
@@ -47,7 +47,7 @@ public class ModuleManager
         _serviceProviderFactory = serviceProviderFactory;
     }
 
-    [Obsolete($"Не предназначен для внешнего использования. Будет убрано в v4")]
+    [Obsolete("Не предназначен для внешнего использования. Будет убрано в v4")]
     public IServiceProvider Provider
     {
         get => _serviceProvider ??=

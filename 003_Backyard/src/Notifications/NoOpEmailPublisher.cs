@@ -40,16 +40,16 @@ public class NoOpEmailPublisher : IEmailPublisher
     /// <inheritdoc/>
     public Task<Result<IReadOnlyCollection<SentMessageInfo>>> SendMessageAsync(Batch.EmailMessageBatch email, CancellationToken cancellationToken = default)
     {
-        var recepents = string.Join(',', email.RecipientData!.Select(x => x.To));
-        _logger.EmailNotSent(email.From, recepents, email.Subject);
+        var recipients = string.Join(',', email.RecipientData!.Select(x => x.To));
+        _logger.EmailNotSent(email.From, recipients, email.Subject);
         return Task.FromResult(Result<IReadOnlyCollection<SentMessageInfo>>.Success());
     }
     
     /// <inheritdoc/>
     public Task<Result<IReadOnlyCollection<SentMessageInfo>>> SendMessageAsync<TDefaultVariables, TPersonalVariables>(Batch.TemplatedEmailMessageBatch<TDefaultVariables, TPersonalVariables> message, CancellationToken cancellationToken = default)
     {
-        var recepents = string.Join(',', message.RecipientData!.Select(x => x.To));
-        _logger.TemplatedEmailNotSent(message.From, recepents, message.TemplateId);
+        var recipients = string.Join(',', message.RecipientData!.Select(x => x.To));
+        _logger.TemplatedEmailNotSent(message.From, recipients, message.TemplateId);
         return Task.FromResult(Result<IReadOnlyCollection<SentMessageInfo>>.Success());
     }
 

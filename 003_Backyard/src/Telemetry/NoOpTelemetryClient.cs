@@ -26,7 +26,7 @@ public class NoOpTelemetryClient:ITelemetryClient
     }
 
     /// <inheritdoc/>
-    public void Send(Metric metrics)
+    public void Send(Metric metric)
     {
         if (_shouldWarn)
         {

@@ -8,13 +8,13 @@ namespace Backyard.Extentions.OptionBuilder
     internal sealed class StartupValidator : IStartupValidator
     {
         private readonly StartupValidatorOptions _validatorOptions;
-        public StartupValidator(IOptions<StartupValidatorOptions> validators)
-            => _validatorOptions = validators.Value;
+        public StartupValidator(IOptions<StartupValidatorOptions> options)
+            => _validatorOptions = options.Value;
 
         public void Validate()
         {
             List<Exception> exceptions = null;
-            foreach (var validator in _validatorOptions._validators.Values)
+            foreach (var validator in _validatorOptions.Validators.Values)
             {
                 try
                 {
@@ -41,6 +41,6 @@ namespace Backyard.Extentions.OptionBuilder
     
     internal class StartupValidatorOptions
     {
-        public Dictionary<(Type type, string name), Action> _validators { get; } = new ();
+        public Dictionary<(Type type, string name), Action> Validators { get; } = new ();
     }
 }
